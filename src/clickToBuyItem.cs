@@ -1,4 +1,3 @@
-using Facebook.MiniJSON;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using System;
