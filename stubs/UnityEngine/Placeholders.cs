@@ -126,10 +126,9 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (named != null) return named.GetComponent(type);
-				if (scene != null && typeof(MonoBehaviour).IsAssignableFrom(type))
-					foreach (GameObject o in scene.objects.OrderBy(o => o == c.gameObject))
-						foreach (Component k in o.components)
-							if (type.IsInstanceOfType(k)) return k;
+				if (scene != null)
+					foreach (Component k in scene.scripts.OrderBy(k => k.gameObject == c.gameObject))
+						if (type.IsInstanceOfType(k)) return k;
 				GameObject child = GrowChild(c.gameObject, name);
 				Component made = child.AddComponentInternal(Concrete(type), false);
 				Fill(made, scene, depth + 1);

@@ -17,7 +17,7 @@ namespace UnityEngine
 		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public string method; public Coroutine handle = new Coroutine(); public object wait; public float until; public int frame; }
 		class Timer { public MonoBehaviour owner; public string method; public float due, repeat; }
 		class Load { public string name; public bool additive; }
-		class Building { public Scene scene; public List<GameObject> objects = new List<GameObject>(); }
+		class Building { public Scene scene; public List<GameObject> objects = new List<GameObject>(); public List<Component> scripts = new List<Component>(); }
 
 		public const int DefaultCount = 1;
 		const int FillDepth = 3;
@@ -371,7 +371,8 @@ namespace UnityEngine
 			if (r.wait is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame || r.frame >= Time.frames) return false;
 			if (r.wait is WaitForSeconds) return Time.now + 0.0001f >= r.until;
-			if (r.wait is WWW) return ((WWW)r.wait).isDone;
+			// the hosts are on this machine: a frame waits for an answer on its way, so that runs repeat
+			if (r.wait is WWW) return System.Threading.SpinWait.SpinUntil(() => ((WWW)r.wait).isDone, 10000);
 			if (r.wait is Coroutine) return ((Coroutine)r.wait).done;
 			return true;
 		}
@@ -460,7 +461,7 @@ namespace UnityEngine
 			Building b = new Building { scene = s };
 			List<Component> wake = pendingWake = new List<Component>();
 			building = b;
-			List<Component> scripts = new List<Component>();
+			List<Component> scripts = b.scripts;
 			foreach (Entry e in s.entries)
 			{
 				GameObject go = new GameObject(e.name);

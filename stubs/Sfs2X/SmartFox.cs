@@ -1,0 +1,185 @@
+// Stand-in for Sfs2X.SmartFox (SmartFoxServer 2X C# client API): a TCP connection to the server stand-in
+// (stubs/GameServer) in the wire format of Sfs2X.Protocol.SFSWire. Connect runs on a background thread; the network
+// thread queues the events and only ProcessEvents dispatches them, on the caller's thread, as the real client does.
+// The host asked for goes through GAME_HOSTS (UnityEngine.GameHosts); a refused host fails the connection at once.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Sfs2X.Core;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+using Sfs2X.Protocol;
+using Sfs2X.Requests;
+using Sfs2X.Util;
+
+namespace Sfs2X
+{
+	public class SmartFox
+	{
+		readonly Queue<BaseEvent> queue = new Queue<BaseEvent>();
+		readonly Dictionary<string, EventListenerDelegate> listeners = new Dictionary<string, EventListenerDelegate>();
+		TcpClient tcp;
+		StreamWriter writer;
+		volatile bool connecting, connected;
+		int pending;
+
+		public bool IsConnected { get { return connected; } }
+		public bool IsConnecting { get { return connecting; } }
+		public SFSUser MySelf { get; private set; }
+
+		public void AddEventListener(string eventType, EventListenerDelegate listener)
+		{
+			EventListenerDelegate old;
+			listeners.TryGetValue(eventType, out old);
+			listeners[eventType] = old + listener;
+		}
+
+		public void RemoveAllEventListeners()
+		{
+			listeners.Clear();
+		}
+
+		// the stand-in has no automatic reconnection; the game turns it off anyway
+		public void SetReconnectionSeconds(int seconds)
+		{
+		}
+
+		public void Connect(ConfigData cfg)
+		{
+			if (connected || connecting) return;
+			string host;
+			int port;
+			if (!UnityEngine.GameHosts.Resolve(cfg.Host, cfg.Port, out host, out port))
+			{
+				Enqueue(SFSEvent.CONNECTION, "success", false);
+				return;
+			}
+			TcpClient c = new TcpClient();
+			tcp = c;
+			connecting = true;
+			new Thread(() => Run(c, host, port)) { IsBackground = true }.Start();
+		}
+
+		public void Disconnect()
+		{
+			Drop(tcp, "manual");
+		}
+
+		public void Send(IRequest request)
+		{
+			StreamWriter w = writer;
+			if (w == null) return;
+			try
+			{
+				Interlocked.Increment(ref pending);
+				lock (w) w.WriteLine(SFSWire.Encode(((BaseRequest)request).message));
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		public void ProcessEvents()
+		{
+			// the server is on this machine: wait for the answers on their way, so that runs repeat
+			SpinWait.SpinUntil(() => !connecting && (pending == 0 || !connected), 10000);
+			while (true)
+			{
+				BaseEvent evt;
+				lock (queue)
+				{
+					if (queue.Count == 0) return;
+					evt = queue.Dequeue();
+				}
+				EventListenerDelegate listener;
+				if (listeners.TryGetValue(evt.Type, out listener)) listener(evt);
+			}
+		}
+
+		void Run(TcpClient c, string host, int port)
+		{
+			StreamReader reader = null;
+			try
+			{
+				c.Connect(host, port);
+				reader = new StreamReader(c.GetStream());
+			}
+			catch (Exception)
+			{
+			}
+			lock (queue)
+			{
+				if (c != tcp) return;
+				connecting = false;
+				connected = reader != null;
+				Enqueue(SFSEvent.CONNECTION, "success", connected);
+				if (!connected)
+				{
+					tcp = null;
+					c.Close();
+					return;
+				}
+				writer = new StreamWriter(c.GetStream()) { AutoFlush = true };
+			}
+			try
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null) Receive(SFSWire.Decode(line));
+			}
+			catch (Exception)
+			{
+			}
+			Drop(c, "unknown");
+		}
+
+		void Receive(SFSObject msg)
+		{
+			switch (msg.GetUtfString("a"))
+			{
+			case "login":
+				MySelf = new SFSUser(msg.GetInt("id"), msg.GetUtfString("name"));
+				Enqueue(SFSEvent.LOGIN, "user", MySelf, "data", msg.GetSFSObject("data"));
+				break;
+			case "loginError":
+				Enqueue(SFSEvent.LOGIN_ERROR, "error", msg.GetUtfString("error"));
+				break;
+			case "logout":
+				MySelf = null;
+				Enqueue(SFSEvent.LOGOUT);
+				break;
+			case "done":
+				Interlocked.Decrement(ref pending);
+				break;
+			case "ext":
+				Enqueue(SFSEvent.EXTENSION_RESPONSE, "cmd", msg.GetUtfString("cmd"), "params", msg.GetSFSObject("params"));
+				break;
+			}
+		}
+
+		void Drop(TcpClient c, string reason)
+		{
+			lock (queue)
+			{
+				if (c == null || c != tcp) return;
+				tcp = null;
+				writer = null;
+				MySelf = null;
+				pending = 0;
+				connecting = false;
+				if (connected) Enqueue(SFSEvent.CONNECTION_LOST, "reason", reason);
+				connected = false;
+			}
+			c.Close();
+		}
+
+		void Enqueue(string type, params object[] args)
+		{
+			Hashtable table = new Hashtable();
+			for (int i = 0; i < args.Length; i += 2) table[args[i]] = args[i + 1];
+			lock (queue) queue.Enqueue(new SFSEvent(type, table));
+		}
+	}
+}
