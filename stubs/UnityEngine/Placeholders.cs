@@ -45,7 +45,9 @@ namespace UnityEngine
 		internal static Component Grow(GameObject go, Type type)
 		{
 			Component c = go.AddComponentInternal(Concrete(type), false);
-			Fill(c, growing ?? building, 1);
+			Building scene;
+			builtBy.TryGetValue(go.transform.root.gameObject, out scene);
+			Fill(c, growing ?? building ?? scene, 1);
 			Awaken(c);
 			return c;
 		}
@@ -119,8 +121,8 @@ namespace UnityEngine
 
 		static Object Resolve(Component c, Type type, string name, Building scene, int depth)
 		{
-			GameObject named = scene == null ? null : scene.objects.FirstOrDefault(o => o.name == name && o.transform.parent == null)
-				?? scene.objects.FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase) && o.transform.parent == null);
+			GameObject named = scene == null ? null : scene.entries.FirstOrDefault(o => o.name == name)
+				?? scene.entries.FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase));
 			if (type == typeof(GameObject))
 				return named ?? GrowChild(c.gameObject, name);
 			if (typeof(Component).IsAssignableFrom(type))

@@ -17,7 +17,7 @@ namespace UnityEngine
 		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public string method; public Coroutine handle = new Coroutine(); public object wait; public float until; public int frame; }
 		class Timer { public MonoBehaviour owner; public string method; public float due, repeat; }
 		class Load { public string name; public bool additive; }
-		class Building { public Scene scene; public List<GameObject> objects = new List<GameObject>(); public List<Component> scripts = new List<Component>(); }
+		class Building { public Scene scene; public List<GameObject> objects = new List<GameObject>(); public List<Component> scripts = new List<Component>(); public List<GameObject> entries = new List<GameObject>(); }
 
 		public const int DefaultCount = 1;
 		const int FillDepth = 3;
@@ -32,6 +32,7 @@ namespace UnityEngine
 		static Building building;
 		static int created;
 		static readonly Dictionary<GameObject, string> sceneOf = new Dictionary<GameObject, string>();
+		static readonly Dictionary<GameObject, Building> builtBy = new Dictionary<GameObject, Building>();
 		static readonly List<string> loadedScenes = new List<string>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -94,6 +95,7 @@ namespace UnityEngine
 			pendingWake = null;
 			building = null;
 			sceneOf.Clear();
+			builtBy.Clear();
 			loadedScenes.Clear();
 			loadedLevelName = "";
 			quitRequested = false;
@@ -166,7 +168,7 @@ namespace UnityEngine
 			{
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 				foreach (GameObject root in objects.ToArray())
-					if (root.transform.parent == null && root.name == parts[0] && root.activeInHierarchy)
+					if ((root.transform.parent == null || !name.StartsWith("/")) && root.name == parts[0] && root.activeInHierarchy)
 					{
 						Transform t = root.transform.Find(parts[1]);
 						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
@@ -464,12 +466,20 @@ namespace UnityEngine
 			List<Component> scripts = b.scripts;
 			foreach (Entry e in s.entries)
 			{
-				GameObject go = new GameObject(e.name);
-				go.placeholder = true;
-				sceneOf[go] = s.name;
+				GameObject go = null;
+				foreach (string part in e.name.Split('/'))
+				{
+					GameObject parent = go;
+					go = b.objects.FirstOrDefault(o => o.name == part && o.transform.parent == (parent == null ? null : parent.transform));
+					if (go != null) continue;
+					go = new GameObject(part) { placeholder = true };
+					go.transform.parent = parent == null ? null : parent.transform;
+					if (parent == null) { sceneOf[go] = s.name; builtBy[go] = b; }
+					b.entries.Add(go);
+				}
 				foreach (Type t in e.scripts) scripts.Add(go.AddComponentInternal(t, false));
 			}
-			List<GameObject> roots = b.objects.ToList();
+			List<GameObject> roots = b.entries.Where(o => o.transform.parent == null).ToList();
 			foreach (Component c in scripts) Fill(c, b, 0);
 			foreach (Component c in scripts) if (!wake.Contains(c)) wake.Add(c);
 			building = null;
