@@ -1,176 +1,131 @@
 using UnityEngine;
-using Sfs2X.Entities.Data;
 
-public class GameBattleManager : MonoBehaviour {
+/// <summary>
+/// The solo battle (scene GameBattle): up to three players race on the same deal, and each battle request goes on
+/// cmd "11". The board, the player's moves and what lands on this board are in BaseBattleManager; here are the
+/// calls of SmartFoxManager (cmd "12") that only the solo battle makes, and the scene's buttons.
+/// </summary>
+public class GameBattleManager : BaseBattleManager {
 	public static GameBattleManager instance = null;
-
-	public bool isGameStart = false;
 
 	void Awake () {
 		instance = this;
+		requestCmd = "11";
 	}
 
 	void OnDestroy(){
 		instance = null;
 	}
 
-	public void StartGame()
-	{
-	}
-
-	public void SetNumberData(int[] numbers, SFSObject eachData)
-	{
-	}
-
-	public void GetBackAttack(int numberClicked, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetBananaBombAttack(int numberClicked, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetMixAttack(int numberClicked, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetFlipAttack(int numberClicked, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetSilenceAttack(int userId, int targetId, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetFlameAttack(int userId, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetShootAttack(int userId, int numberClicked, int colIndex, int initPosTargetRow, int initPosTargetCol)
-	{
-	}
-
-	public void GetJokerCharAttack(int comingTime, float count, string kind)
-	{
-	}
-
-	public void StartFinalRush(int colIndex)
-	{
-	}
-
-	public void GetBattleInfo(int userId, int passNumber)
-	{
-	}
-
-	public void GetBattleInfo(int userId, int passNumber, int passColumn)
-	{
-	}
-
-	public void GetBattleInfo(int userId, int passNumber, int[] columns)
-	{
-	}
-
-	public void ProcessOtherMix(int userId, int[] switchArray)
-	{
-	}
-
-	public void ProcessOtherFlip(int userId, int columnIndex)
-	{
-	}
-
-	public void ProcessOtherBananaBomb(int userId, int columnIndex)
-	{
-	}
-
-	public void UserLeave(int player)
-	{
-	}
-
 	public void OnMonkeyCardDown(int slot)
 	{
+		UseCard(slot);
 	}
 
 	public void OnHitBox(int number)
 	{
+		SetTarget(number);
 	}
 
 	public void UseItemBox()
 	{
+		UseItem();
 	}
 
 	public void ProcessOtherClick(int userId, int tap, int switchNumber, int waitTime)
 	{
+		OtherMoved(userId, waitTime);
 	}
 
 	public void ProcessOtherForward(int userId, int shuffleNumber, int[] tapArray, int[] switchArray)
 	{
+		OtherMoved(userId, OtherWait(userId) + shuffleNumber);
+		ShowOther(userId, "Forward " + shuffleNumber);
 	}
 
 	public void ProcessOtherBackward(int userId, int shuffleNumber, int[] tapArray, int[] switchArray)
 	{
+		OtherMoved(userId, OtherWait(userId) - shuffleNumber);
+		ShowOther(userId, "Back " + shuffleNumber);
 	}
 
 	public void ProcessOtherBananaJoke(int userId)
 	{
+		ShowOther(userId, "Banana joke");
 	}
 
 	public void ProcessOtherIceJoke(int userId)
 	{
+		ShowOther(userId, "Ice joke");
 	}
 
 	public void ProcessOtherPanoramaJoke(int userId, int[] allPanoramaNumber)
 	{
+		ShowOther(userId, "Panorama joke");
 	}
 
 	public void ProcessOtherShoot(int userId, int column, int number)
 	{
+		ShowOther(userId, "Shot at " + number);
 	}
 
 	public void ProcessOtherJokerChar(int userId, int comingTime, float time, string kind)
 	{
+		ShowOther(userId, "Joker");
 	}
 
 	public void ProcessOtherBurning(int userId)
 	{
+		ShowOther(userId, "Fire");
 	}
 
 	public void ProcessOtherSilence(int userId, int targetUserId)
 	{
+		ShowOther(targetUserId, "Silenced");
 	}
 
 	public void OnBananaJoke(int userId)
 	{
+		JokeOnMe(userId, 0);
 	}
 
 	public void OnIceJoke(int userId)
 	{
+		JokeOnMe(userId, 1);
 	}
 
 	public void OnPanoramaJoke(int userId)
 	{
+		JokeOnMe(userId, 2);
 	}
 
 	public void OnRealJoke(int userId)
 	{
+		JokeOnMe(userId, 3);
 	}
 
 	public void OnLeaderBonus(int userId, int playerType)
 	{
+		LeaderBonus(userId, playerType);
 	}
 
 	public void ProcessOtherGetShield(int player)
 	{
+		ShowOther(player, "Shield");
 	}
 
 	public void ProcessOtherGetSuperShield(int player)
 	{
+		ShowOther(player, "Super Shield");
 	}
 
 	public void ProcessOtherUseShield(int player)
 	{
+		ShowOther(player, "Shield blocked");
 	}
 
 	public void ProcessOtherUseSuperShield(int player)
 	{
+		ShowOther(player, "Super Shield blocked");
 	}
 }

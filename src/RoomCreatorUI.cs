@@ -167,6 +167,7 @@ public class RoomCreatorUI : MonoBehaviour {
 	public void SetAllData(int total, SFSObject allData)
 	{
 		slot.Clear();
+		slot.Add(LocalData1ToSky.instance.userId, 0);
 
 		foreach(string userId in allData.GetKeys())
 		{

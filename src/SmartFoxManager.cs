@@ -470,7 +470,7 @@ public class SmartFoxManager : MonoBehaviour
 			if(missionKeyAward.Contains("SMonkey")){
 				LocalData1ToSky.instance.CongratIsSuperMonkeyCard.Add(data.GetBool("579"));
 				PopCongratThenGotMonkeyCard(data.GetInt("510").ToString(),data.GetInt("511"),true);	
-			}else{
+			}else if(!existTheReward){
 				LocalData1ToSky.instance.CongratIsSuperMonkeyCard.Add(false);
 			}
 

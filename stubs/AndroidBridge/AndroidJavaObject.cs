@@ -1,6 +1,7 @@
 // Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaObject, AndroidJavaClass): a device
-// without the Kakao apps. IsAppInstalled answers false, the current activity is an object, and every
-// other call is printed.
+// whose installed apps are the packages the setting ANDROID_APPS lists (comma-separated; none by default,
+// so no Kakao apps). IsAppInstalled answers from it, the current activity is an object, and every other
+// call is printed.
 using System;
 
 namespace UnityEngine
@@ -16,8 +17,9 @@ namespace UnityEngine
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			if (methodName != "IsAppInstalled")
-				CallStatic(methodName, args);
+			if (methodName == "IsAppInstalled")
+				return (ReturnType)(object)(Array.IndexOf((Environment.GetEnvironmentVariable("ANDROID_APPS") ?? "").Split(','), args[1]) >= 0);
+			CallStatic(methodName, args);
 			return default(ReturnType);
 		}
 

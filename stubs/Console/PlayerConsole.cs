@@ -39,10 +39,20 @@ namespace UnityEngine
 			string[] w = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) return true;
 			string rest = w.Length > 1 ? w[1] : "";
+			// a touch is read in the coming frame, as NGUI reads it in that frame's Update
+			bool touch = w[0] != "wait";
+			if (touch) Time.frames++;
+			try { Command(w[0], rest); }
+			finally { if (touch) Time.frames--; }
+			return w[0] != "quit";
+		}
+
+		static void Command(string command, string rest)
+		{
 			Release();
-			switch (w[0])
+			switch (command)
 			{
-			case "quit": return false;
+			case "quit": break;
 			case "wait": Player.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 			case "show": Show(); break;
 			case "back": Input.keys.Add(KeyCode.Escape); break;
@@ -66,9 +76,8 @@ namespace UnityEngine
 				GameObject target = Touchable(s[0]);
 				if (target != null && s.Length > 1) target.SendMessage(s[1], s.Length > 2 ? s[2] : null);
 				break;
-			default: Player.Print("unknown command: " + w[0]); break;
+			default: Player.Print("unknown command: " + command); break;
 			}
-			return true;
 		}
 
 		static void Release()

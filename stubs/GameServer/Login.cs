@@ -33,6 +33,11 @@ namespace GameServer
 			if (u.Session != null) u.Session.Close();
 			s.User = u;
 			u.Session = s;
+			if (p.ContainsKey("phoneId"))
+			{
+				u.PhoneType = p.GetUtfString("type");
+				u.PhoneId = p.GetUtfString("phoneId");
+			}
 			CountLogin(u, State.Now);
 			SFSObject data = new SFSObject();
 			data.PutInt("userId", u.Id);

@@ -81,7 +81,7 @@ namespace GameServer
 						new Thread(() => serve(c)) { IsBackground = true }.Start();
 					}
 				}
-				catch (SocketException)
+				catch (Exception e) when (e is SocketException || e is InvalidOperationException)
 				{
 				}
 			}) { IsBackground = true }.Start();
@@ -119,6 +119,7 @@ namespace GameServer
 		public User User;
 		readonly TcpClient client;
 		readonly StreamWriter writer;
+		long? offset;
 
 		internal Session(Server server, TcpClient c)
 		{
@@ -141,12 +142,16 @@ namespace GameServer
 					{
 						try
 						{
+							// a game runs its own clock (1/30 s a frame): its requests are answered on it
+							if (offset == null) offset = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - msg.GetLong("gt");
+							State.SessionNow = offset + msg.GetLong("gt");
 							Server.Receive(this, msg);
 						}
 						catch (Exception e)
 						{
 							Console.WriteLine("error answering " + line + ": " + e);
 						}
+						State.SessionNow = null;
 					}
 					SFSObject done = new SFSObject();
 					done.PutUtfString("a", "done");

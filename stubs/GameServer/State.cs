@@ -49,6 +49,8 @@ namespace GameServer
 	{
 		public int Id;
 		public string LoginId, Name, Email = "-";
+		// the push token the login sent (PROTOCOL.md §1.1: type "android"/"ios" and phoneId, "-" when none)
+		public string PhoneType = "-", PhoneId = "-";
 		public bool IsGuest;
 		public bool ShowTutorial = Defaults.ShowTutorial;
 		public long LastLogin;
@@ -67,6 +69,14 @@ namespace GameServer
 		public Dictionary<int, int> BananaSent = new Dictionary<int, int>();
 		public List<int> BananaRequests = new List<int>();
 		public List<Invite> Invites = new List<Invite>();
+		// battles won on the day WinDay (days since epoch), for the score and coin cards' "n-th win of the day"
+		public int WinsToday;
+		public long WinDay;
+		// the KakaoTalk install reward: recorded as redeemed (mainangkot2.php), its crystal bananas paid (crystal.php)
+		public bool KakaoRedeemed, KakaoPaid;
+		// the Facebook ids of the friends this user invited to the game (PROTOCOL.md §19)
+		public List<string> InvitedFriends = new List<string>();
+		public HashSet<string> CouponsUsed = new HashSet<string>();
 		public Session Session;
 
 		public User()
@@ -113,6 +123,10 @@ namespace GameServer
 		public long Id;
 		public string Text, SenderLoginId, SenderName;
 		public bool SenderIsGuest;
+		// what accepting it gives: Amount of the userData key Reward, or the monkey card Card when Card > 0
+		public string Reward;
+		public long Amount;
+		public int Card;
 	}
 
 	public class Invite
@@ -124,10 +138,18 @@ namespace GameServer
 	public class State
 	{
 		public readonly List<User> Users = new List<User>();
+		// the battle rooms (Rooms.cs)
+		public readonly List<Room> Rooms = new List<Room>();
+		// Google billing order id → the developer payload of its verified purchase ("<user id>:<login id>:<product>"), "" once credited
+		public readonly Dictionary<string, string> Orders = new Dictionary<string, string>();
+		public WeekResult LastWeek = new WeekResult();
 
 		public const long DayMs = 86400000;
 
-		public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); } }
+		// the server's clock (ms since epoch): while a request is answered, its game's clock (Session), else the wall's
+		public static long? SessionNow;
+		public static Func<long> Clock = () => SessionNow ?? DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		public static long Now { get { return Clock(); } }
 
 		// weeks start on Monday 00:00 UTC (1 January 1970 was a Thursday)
 		public static long Week(long ms)

@@ -1,5 +1,6 @@
-// Stand-in for Prime31's Facebook REST helper (Facebook : Prime31.P31RestKit, Prime31.Utils): graph
-// requests answer on the next frame, "me" with the test identity, friends with an empty list.
+// Stand-in for Prime31's Facebook REST helper (Facebook : Prime31.P31RestKit, Prime31.Utils): a graph
+// request for "me" answers on the next frame with the test identity. (The game fetches the friends lists
+// itself, over WWW from graph.facebook.com, which GAME_HOSTS points at the server stand-in.)
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,12 +64,6 @@ public class Facebook : P31RestKit
 			error = "no open session";
 		else if (graphPath == "me")
 			result = FacebookAndroid.me();
-		else if (graphPath.EndsWith("friends"))
-		{
-			Dictionary<string, object> friends = new Dictionary<string, object>();
-			friends["data"] = new List<object>();
-			result = friends;
-		}
 		else
 			error = "unknown graph path: " + graphPath;
 		EventQueue.Post(delegate { completionHandler(error, result); });

@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Facebook plug-in for Android (FacebookAndroid, FacebookSessionDefaultAudience):
 // a sign-in stand-in. Login opens a session, on the next frame, for the test identity of the settings
-// FB_TEST_ID / FB_TEST_NAME / FB_TEST_EMAIL; dialogs succeed and print what they would send.
+// FB_TEST_ID / FB_TEST_NAME / FB_TEST_EMAIL, or, when FB_TEST_REFUSE is set, fails as a login the user
+// cancelled; dialogs succeed and print what they would send.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,10 +43,14 @@ public class FacebookAndroid
 
 	public static void loginWithReadPermissions(string[] permissions)
 	{
+		bool refuse = setting("FB_TEST_REFUSE", null) != null;
 		EventQueue.Post(delegate
 		{
-			sessionOpen = true;
-			FacebookManager.onSessionOpened();
+			sessionOpen = !refuse;
+			if (refuse)
+				FacebookManager.onLoginFailed("the user cancelled the login");
+			else
+				FacebookManager.onSessionOpened();
 		});
 	}
 

@@ -25,6 +25,8 @@ namespace Sfs2X
 		StreamWriter writer;
 		volatile bool connecting, connected;
 		int pending;
+		// what was queued when the first request of the frame sentFrame went out
+		int sentFrame = -1, queuedBeforeSend;
 
 		public bool IsConnected { get { return connected; } }
 		public bool IsConnecting { get { return connecting; } }
@@ -72,8 +74,14 @@ namespace Sfs2X
 		{
 			StreamWriter w = writer;
 			if (w == null) return;
+			if (sentFrame != UnityEngine.Time.frameCount)
+			{
+				sentFrame = UnityEngine.Time.frameCount;
+				lock (queue) queuedBeforeSend = queue.Count;
+			}
 			try
 			{
+				((BaseRequest)request).message.PutLong("gt", (long)(UnityEngine.Time.time * 1000));
 				Interlocked.Increment(ref pending);
 				lock (w) w.WriteLine(SFSWire.Encode(((BaseRequest)request).message));
 			}
@@ -84,9 +92,11 @@ namespace Sfs2X
 
 		public void ProcessEvents()
 		{
-			// the server is on this machine: wait for the answers on their way, so that runs repeat
-			SpinWait.SpinUntil(() => !connecting && (pending == 0 || !connected), 10000);
-			while (true)
+			// the server is on this machine: wait for the answers on their way, so that runs repeat; an answer takes a
+			// frame at least, so what comes for a request of this very frame waits for the next
+			bool sentNow = sentFrame == UnityEngine.Time.frameCount;
+			if (!sentNow) SpinWait.SpinUntil(() => !connecting && (pending == 0 || !connected), 10000);
+			for (int n = sentNow ? queuedBeforeSend : int.MaxValue; n > 0; n--)
 			{
 				BaseEvent evt;
 				lock (queue)

@@ -8,7 +8,12 @@ namespace UnityEngine
 		string _name = "";
 		internal bool destroyed;
 
-		public string name { get { return _name; } set { _name = value ?? ""; } }
+		// a component's name is its GameObject's, as in Unity
+		public string name
+		{
+			get { Component c = this as Component; return c != null && c.go != null ? c.go.name : _name; }
+			set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else _name = value ?? ""; }
+		}
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && IsNull(this); }

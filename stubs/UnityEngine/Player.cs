@@ -72,7 +72,7 @@ namespace UnityEngine
 				{
 					int eq = word.IndexOf('=');
 					Entry e = new Entry { name = eq < 0 ? word : word.Substring(0, eq) };
-					foreach (string s in (eq < 0 ? word : word.Substring(eq + 1)).Split('+'))
+					foreach (string s in (eq < 0 ? word.Substring(word.LastIndexOf('/') + 1) : word.Substring(eq + 1)).Split('+'))
 					{
 						Type t = FindType(s);
 						if (t != null) e.scripts.Add(t);
@@ -86,7 +86,11 @@ namespace UnityEngine
 		// Drops every object and every pending thing: a fresh start for the next run.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+			foreach (GameObject go in objects.ToArray())
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects = new List<GameObject>();
 			routines = new List<Routine>();
 			timers = new List<Timer>();

@@ -37,6 +37,19 @@ public sealed class Play : IDisposable
 
 	public void Wait(float seconds) { Player.Run(seconds); }
 
+	// A new guest logs in and says no to the tutorial, as a player does: the main menu.
+	public void GuestToMainMenu()
+	{
+		Wait(1);
+		Do("click btnGuest");
+		Wait(0.5f);
+		Do("click btYes");
+		Until(() => Player.Scenes().Contains("tutorialScene"));
+		Wait(0.5f);
+		Do("click bgScene6");
+		Wait(0.5f);
+	}
+
 	public void Do(string command) { PlayerConsole.Do(command); Player.Frame(); }
 
 	// Runs frames until the condition holds; false when it did not within the game time given.
