@@ -38,6 +38,7 @@ namespace GameServer
 				u.PhoneType = p.GetUtfString("type");
 				u.PhoneId = p.GetUtfString("phoneId");
 			}
+			Tournament.CloseIfDue(s.Server.State);
 			CountLogin(u, State.Now);
 			SFSObject data = new SFSObject();
 			data.PutInt("userId", u.Id);
