@@ -3,8 +3,8 @@
 // line (612) and the card combiner (520).
 // A combine takes 2 to 5 owned cards of one grade (1-5) and the coins the combiner shows for that grade. Its success
 // rate is the one the combiner shows: chanceCombine plus 10/50/70/100 for 2/3/4/5 cards, at most 100. It succeeds
-// when roll < rate, where roll = (61 × the player's combines so far + 17 × user id) mod 100, so every 100 combines
-// succeed at the rate. Success takes all the cards, deals a card one grade higher (Deal) and sets chanceCombine back
+// when roll < rate, where roll = (61 × the player's combines so far + 17 × user id) mod 100: 100 combines in a row
+// roll each of 0-99 once. Success takes all the cards, deals a card one grade higher (Deal) and sets chanceCombine back
 // to 0; failure takes the risk card (the first slot's) and adds 1 to chanceCombine. The tutorial's combine (529, while
 // the player has the tutorial) uses the tutorial's cards: it is free, takes none and succeeds.
 using System;

@@ -86,11 +86,8 @@ namespace UnityEngine
 		// Drops every object and every pending thing: a fresh start for the next run.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
+			// the game ends as a quit ends it: OnDisable and OnDestroy, so nothing stays subscribed to a stand-in
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects = new List<GameObject>();
 			routines = new List<Routine>();
 			timers = new List<Timer>();
