@@ -74,7 +74,7 @@ public class BaseBattleManager : MonoBehaviour {
 		Send("302", new SFSObject());
 	}
 
-	protected void Send(string type, SFSObject obj)
+	protected virtual void Send(string type, SFSObject obj)
 	{
 		obj.PutUtfString(requestCmd, type);
 		SmartFoxManager.instance.smartFox.Send(new ExtensionRequest(requestCmd, obj));

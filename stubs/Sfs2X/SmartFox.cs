@@ -24,9 +24,9 @@ namespace Sfs2X
 		TcpClient tcp;
 		StreamWriter writer;
 		volatile bool connecting, connected;
-		int pending;
-		// what was queued when the first request of the frame sentFrame went out
-		int sentFrame = -1, queuedBeforeSend;
+		// requests sent and answered ("done"), events queued and taken so far; firstOfFrame is the first request of the
+		// frame sentFrame, boundary the events queued before its answers (-1 until the requests before it are answered)
+		int sent, answered, queued, taken, sentFrame = -1, firstOfFrame, boundary;
 
 		public bool IsConnected { get { return connected; } }
 		public bool IsConnecting { get { return connecting; } }
@@ -74,15 +74,19 @@ namespace Sfs2X
 		{
 			StreamWriter w = writer;
 			if (w == null) return;
-			if (sentFrame != UnityEngine.Time.frameCount)
+			lock (queue)
 			{
-				sentFrame = UnityEngine.Time.frameCount;
-				lock (queue) queuedBeforeSend = queue.Count;
+				if (sentFrame != UnityEngine.Time.frameCount)
+				{
+					sentFrame = UnityEngine.Time.frameCount;
+					firstOfFrame = sent;
+					boundary = answered == sent ? queued : -1;
+				}
+				sent++;
 			}
 			try
 			{
 				((BaseRequest)request).message.PutLong("gt", (long)(UnityEngine.Time.time * 1000));
-				Interlocked.Increment(ref pending);
 				lock (w) w.WriteLine(SFSWire.Encode(((BaseRequest)request).message));
 			}
 			catch (Exception)
@@ -95,14 +99,16 @@ namespace Sfs2X
 			// the server is on this machine: wait for the answers on their way, so that runs repeat; an answer takes a
 			// frame at least, so what comes for a request of this very frame waits for the next
 			bool sentNow = sentFrame == UnityEngine.Time.frameCount;
-			if (!sentNow) SpinWait.SpinUntil(() => !connecting && (pending == 0 || !connected), 10000);
-			for (int n = sentNow ? queuedBeforeSend : int.MaxValue; n > 0; n--)
+			int wanted = sentNow ? firstOfFrame : sent;
+			SpinWait.SpinUntil(() => !connecting && (answered >= wanted || !connected), 10000);
+			while (true)
 			{
 				BaseEvent evt;
 				lock (queue)
 				{
-					if (queue.Count == 0) return;
+					if (queue.Count == 0 || (sentNow && taken >= boundary)) return;
 					evt = queue.Dequeue();
+					taken++;
 				}
 				EventListenerDelegate listener;
 				if (listeners.TryGetValue(evt.Type, out listener)) listener(evt);
@@ -161,7 +167,8 @@ namespace Sfs2X
 				Enqueue(SFSEvent.LOGOUT);
 				break;
 			case "done":
-				Interlocked.Decrement(ref pending);
+				lock (queue)
+					if (++answered == firstOfFrame) boundary = queued;
 				break;
 			case "ext":
 				Enqueue(SFSEvent.EXTENSION_RESPONSE, "cmd", msg.GetUtfString("cmd"), "params", msg.GetSFSObject("params"));
@@ -177,7 +184,8 @@ namespace Sfs2X
 				tcp = null;
 				writer = null;
 				MySelf = null;
-				pending = 0;
+				answered = sent;
+				if (boundary < 0) boundary = queued;
 				connecting = false;
 				if (connected) Enqueue(SFSEvent.CONNECTION_LOST, "reason", reason);
 				connected = false;
@@ -189,7 +197,11 @@ namespace Sfs2X
 		{
 			Hashtable table = new Hashtable();
 			for (int i = 0; i < args.Length; i += 2) table[args[i]] = args[i + 1];
-			lock (queue) queue.Enqueue(new SFSEvent(type, table));
+			lock (queue)
+			{
+				queue.Enqueue(new SFSEvent(type, table));
+				queued++;
+			}
 		}
 	}
 }

@@ -90,7 +90,7 @@ namespace UnityEngine
 					if (scene != null && !scene.scene.settings.TryGetValue(c.gameObject.name + "." + f.Name, out setting))
 						scene.scene.settings.TryGetValue(c.GetType().Name + "." + f.Name, out setting);
 					if (ft == typeof(string)) { if (setting != null) f.SetValue(c, string.Join(" ", setting)); else if (v == null) f.SetValue(c, ""); }
-					else if (IsObjectType(ft)) { if ((Object)v == null) f.SetValue(c, Resolve(c, ft, f.Name, scene, depth)); }
+					else if (IsObjectType(ft)) { if ((Object)v == null) f.SetValue(c, Resolve(c, ft, setting != null ? setting[0] : f.Name, scene, depth)); }
 					else if (ft.IsEnum) { if (setting != null) f.SetValue(c, Enum.Parse(ft, setting[0])); }
 					else if (ft.IsPrimitive) { if (setting != null) f.SetValue(c, Convert.ChangeType(setting[0], ft, System.Globalization.CultureInfo.InvariantCulture)); }
 					else if (ft.IsArray) f.SetValue(c, FillList(c, ft.GetElementType(), f.Name, (IList)v, setting, scene, depth, true));

@@ -34,6 +34,14 @@ public class BattleTests
 			process.BeginOutputReadLine();
 		}
 
+		// Types the commands until what they print holds the text (the other game's moves reach it in their own time).
+		public bool Until(string text, params string[] lines)
+		{
+			for (int i = 0; i < 100; i++, Thread.Sleep(20))
+				if (Do(lines).Any(l => l.Contains(text))) return true;
+			return false;
+		}
+
 		// Types the commands, then waits until the game has run them; what they printed.
 		public List<string> Do(params string[] lines)
 		{
@@ -119,9 +127,9 @@ public class BattleTests
 	// From the main menu to the battle popup and its quick or create button; true once the room shows.
 	static bool ToRoom(Play play, string button)
 	{
-		play.Do("click btPlay");
+		play.Do("click bt_play");
 		play.Wait(0.5f);
-		play.Do("click btnPlay");
+		play.Do("click bt_play");
 		play.Wait(0.5f);
 		play.Do("click " + button);
 		return play.Until(() => RoomCreatorUI.instance != null && LoadingUI.instance == null, 5);
@@ -163,18 +171,19 @@ public class BattleTests
 		using (SecondGame second = new SecondGame())
 		{
 			GameServer.User host = ToMainMenu(play);
-			Assert.Contains("LoadLevel PopupCreateBattle", second.Do("wait 1", "click btnGuest", "wait 0.5", "click btYes", "wait 3", "click bgScene6", "wait 1", "click btPlay", "wait 1", "click btnPlay", "wait 1"));
+			Assert.Contains("LoadLevel PopupCreateBattle", second.Do("wait 1", "click btnGuest", "wait 0.5", "click btYes", "wait 3", "click bgScene6", "wait 1", "click bt_play", "wait 1", "click bt_play", "wait 1"));
 			Assert.True(ToRoom(play, "btnCreate"));
 			Assert.Equal("FREE SLOT", play.Label("userBoard1/lblInfo"));
 			play.Do("click btnRandom1");
-			second.Do("click btnQuick", "wait 1");
+			second.Do("click btnQuickStart");
 			Assert.True(play.Until(() => play.Label("userBoard1/lblName") == "Guest2"));
-			Assert.Contains("RoomCreatorUI/userBoard1/lblName = Guest1", second.Do("show"));
+			Assert.True(second.Until("RoomCreatorUI/userBoard1/lblName = Guest1", "wait 0.1", "show"));
 
 			second.Do("click btnReady", "wait 0.5");
 			play.Until(() => RoomCreatorUI.instance.userReady[1].activeSelf);
 			play.Do("click btnStart");
-			Assert.Contains("LoadLevelAdditive GameBattle", second.Do("wait 1"));
+			Assert.True(second.Until("LoadLevelAdditive GameBattle", "wait 0.1"));
+			second.Do("wait 0.5");
 			Assert.True(Started(play));
 			Assert.Equal(4, host.Data["banana"]);
 			Assert.Equal(4, LocalData1ToSky.instance.userData["banana"]);
@@ -184,7 +193,7 @@ public class BattleTests
 			play.Until(() => play.Label("lblOtherNumber0") == "6");
 			Tap(play, 6, 50);
 			Assert.True(GameBattleManager.instance.imgFinish.activeSelf);
-			Assert.Contains(second.Do("wait 0.1", "show"), l => l.StartsWith("GameBattleManager/lblRush = FINAL RUSH"));
+			Assert.True(second.Until("GameBattleManager/lblRush = FINAL RUSH", "wait 0.1", "show"));
 			Assert.Contains("LoadLevel ResultBattle", second.Do("wait 6"));
 			Assert.True(play.Until(() => Application.loadedLevelName == "ResultBattleWinner"));
 			play.Wait(0.1f);
@@ -219,10 +228,10 @@ public class BattleTests
 				Assert.Equal(1, rival.Got("16", "cekCard").GetInt("5"));
 				play.Do("click card_0");
 				play.Do("click btConfirm");
-				Assert.True(25 == rival.Got("16", "57").GetInt("58"), string.Join("\n", Player.log.Skip(Player.log.Count - 60)));
+				Assert.Equal(25, rival.Got("16", "57").GetInt("58"));
+				Assert.True(play.Until(() => LocalData1ToSky.instance.userData["slotCard1"] == 25));
 				Assert.DoesNotContain("cardSelect", Player.Scenes());
 				Assert.Equal(25, me.Data["slotCard1"]);
-				Assert.Equal(25, LocalData1ToSky.instance.userData["slotCard1"]);
 
 				// the locked second slot: unlocking opens the shop over the room, and its back button comes back
 				play.Do("click btnCard1");
@@ -262,7 +271,7 @@ public class BattleTests
 			rival.Send("1", "24", "60", "solo");
 			rival.Send("15", "69", "4", 1);
 			rival.Got("16", "61");
-			Assert.True(ToRoom(play, "btnQuick"));
+			Assert.True(ToRoom(play, "btnQuickStart"));
 			Assert.True(RoomCreatorUI.instance.imgHost[1].activeSelf);
 			play.Do("click btnReady");
 			rival.Got("16", "63");
@@ -314,7 +323,7 @@ public class BattleTests
 				rival.Send("1", "24", "60", "solo");
 				rival.Got("16", "61");
 				rival.Send("15", "69", "4", 2);
-				play.Do("click btnQuick");
+				play.Do("click btnQuickStart");
 				Assert.True(play.Until(() => RoomCreatorUI.instance != null && play.Label("userBoard1/lblName") == "Guest2"));
 				rival.Send("1", "27");
 				Assert.True(play.Until(() => Application.loadedLevelName == "mainMenu"));

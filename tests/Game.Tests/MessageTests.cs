@@ -155,8 +155,7 @@ public class MessageTests
 			Assert.True(play.Until(() => Player.Scenes().Contains("bananaRequest")));
 			play.Wait(0.5f);
 			play.Do("click btClose");
-			Assert.True(play.Until(() => !Player.Scenes().Contains("bananaRequest")));
-			Assert.Empty(me.BananaRequests);
+			Assert.True(play.Until(() => !Player.Scenes().Contains("bananaRequest") && me.BananaRequests.Count == 0));
 			Assert.Single(asker.Messages);
 		}
 	}
@@ -218,10 +217,10 @@ public class MessageTests
 					play.Do("click btnFacebook");
 					Assert.True(play.Until(() => mainMenu.instance != null));
 					play.Wait(2);
-					play.Do("click btPlay");
+					play.Do("click bt_play");
 					Assert.True(play.Until(() => Application.loadedLevelName == "playMenu"));
 					play.Wait(0.5f);
-					play.Do("click btnPlay");
+					play.Do("click bt_play");
 					Assert.True(play.Until(() => Player.Scenes().Contains("needBanana")));
 					play.Wait(0.5f);
 					play.Do("click btnRequest");

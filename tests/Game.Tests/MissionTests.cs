@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -43,7 +42,7 @@ public class MissionTests
 			play.GuestToMainMenu();
 			Again(play, u => { u.Data["nWinRandom"] = 5; u.Data["weeklyBanana"] = 100; });
 			Assert.True(Pulsing());
-			play.Do("click btMission");
+			play.Do("click bt_mission");
 			Assert.True(play.Until(() => play.Label("txBar_CombineMonkey") != null));
 			Assert.Equal("1 / 1", play.Label("txBar_RandomMatch"));
 			Assert.True(Enabled("claim_RandomMatch"));
@@ -202,8 +201,7 @@ public class MissionTests
 			Assert.Equal(0f, GameObject.Find("sp_banana2").GetComponent<UISprite>().alpha);
 			Assert.StartsWith("00:0", play.Label("sp_plusBanana/txCount"));
 			long due = me.Data["bananaTimer"] + Defaults.BananaRefillMs;
-			Thread.Sleep((int)Math.Max(0, due - State.Now) + 100);
-			Assert.True(play.Until(() => Local.userData["banana"] == 3, 5));
+			Assert.True(play.Until(() => Local.userData["banana"] == 3, 10));
 			play.Wait(0.5f);
 			Assert.Equal(1f, GameObject.Find("sp_banana2").GetComponent<UISprite>().alpha);
 			Assert.Matches("^0[45]:[0-5][0-9]$", play.Label("sp_plusBanana/txCount"));
