@@ -382,7 +382,7 @@ public class BaseBattleManager : MonoBehaviour {
 		obj.PutIntArray("322", cells.ToArray());
 		obj.PutIntArray("323", shown.ToArray());
 		Send("370", obj);
-		hint.ReCheckHint();
+		hint.ClearAllHint();
 		ShowStatus(Name(userId) + ": Back " + cells.Count);
 	}
 
@@ -456,7 +456,10 @@ public class BaseBattleManager : MonoBehaviour {
 		else
 			numbers.Cover(numbers.Cells(0, 0, 0), string.Empty, 1f);
 		if (kind == 3)
-			lblInfo.text = Name(userId) + ": " + playerData.GetSFSObject(userId.ToString()).GetUtfString("joke");
+		{
+			string joke = playerData.GetSFSObject(userId.ToString()).GetUtfString("joke");
+			lblInfo.text = Name(userId) + (string.IsNullOrEmpty(joke) ? " tells a joke" : ": " + joke);
+		}
 		ShowStatus(names[kind] + " from " + Name(userId));
 	}
 

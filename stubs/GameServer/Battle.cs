@@ -5,6 +5,10 @@
 // leading rival, every tenth number earns an item box, each active card fires once, shields (a count of blocks) stop
 // attacks, and the cards' chances (reflect, target all) are rolled here. When one player is left, it wins (forceWin).
 // The moves a player makes on its own board (forward, backward, mix) are reported by that player.
+// The requests (cmd "11", type under "11", named after CommandList): 302 the numbers, 301 ready (the board is set),
+// 320 a tap (322 cell, 323 the number that came in), 324 a wrong tap, 374 forward and 370 backward (313 count,
+// 322 cells, 323 numbers), 372 mixed (323 the board), 341 an item box (4 kind 1-9, 310 target), 353 a monkey card
+// (313 slot 0/1, 310 target), 306 the final rush is over.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -282,7 +282,7 @@ public class BattleTests
 			rival.Dispose();
 			Assert.True(RealTimeUntil(() => Application.loadedLevelName == "ResultBattleWinner"));
 			play.Wait(0.1f);
-			Assert.True("3" == play.Label("txtNumber0"), string.Join("\n", Player.log.Skip(Player.log.Count - 60)));
+			Assert.Equal("3", play.Label("txtNumber0"));
 			Assert.True(LocalData1ToSky.instance.isGameToLobby);
 			play.Do("click btnOk");
 			Assert.True(play.Until(() => Application.loadedLevelName == "mainMenu"));
@@ -373,7 +373,7 @@ public class BattleTests
 				rival.Send("11", "341", "4", 9, "310", 0);
 				play.Until(() => play.Label("lblOtherStatus0") == "Super Shield");
 				play.Do("click cardSlot0");
-				Assert.True(play.Until(() => play.Label("lblOtherStatus0") == "Super Shield blocked"), string.Join("\n", Player.log.Skip(Player.log.Count - 60)));
+				Assert.True(play.Until(() => play.Label("lblOtherStatus0") == "Super Shield blocked"));
 				Assert.DoesNotContain(rival.got, o => o.GetUtfString("12") == "388");
 			}
 		}
