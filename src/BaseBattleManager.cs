@@ -29,7 +29,7 @@ public class BaseBattleManager : MonoBehaviour {
 
 	public GameObject itemBox;
 	public UILabel lblItem;
-	public List<CardBattleDown> cardButton = new List<CardBattleDown>();
+	public List<GameObject> cardButton = new List<GameObject>();
 	public List<InfoMonkeyStar> cardInfo = new List<InfoMonkeyStar>();
 
 	// one box per opponent, in the order the server lists the players
@@ -56,6 +56,7 @@ public class BaseBattleManager : MonoBehaviour {
 	float[] otherStatusTime = new float[6];
 	bool isRush = false;
 	float rushTime = 0f;
+	bool myTurn = true;
 
 	static readonly string[] itemNames = { "Back", "Banana Bomb", "Mix", "Flip", "Forward", "Hint", "Light", "Shield", "Super Shield" };
 	static readonly int[] activeCards = { 12, 24, 34, 44, 54, 25, 35, 30, 40, 50, 45 };
@@ -102,6 +103,12 @@ public class BaseBattleManager : MonoBehaviour {
 		if (isGameStart)
 		{
 			lblNextNumber.text = numbers.waitNumber.ToString();
+			if (MyTurn() != myTurn)
+			{
+				myTurn = !myTurn;
+				numbers.SetCollider(myTurn);
+				ShowStatus(myTurn ? "Your turn" : "Partner's turn");
+			}
 			if (isRush)
 			{
 				rushTime -= Time.deltaTime;
@@ -145,7 +152,7 @@ public class BaseBattleManager : MonoBehaviour {
 				preState = 40;
 				isGameStart = true;
 				numbers.SetVisible(true);
-				numbers.SetCollider(true);
+				numbers.SetCollider(myTurn = MyTurn());
 			}
 		}
 	}
@@ -204,6 +211,12 @@ public class BaseBattleManager : MonoBehaviour {
 		}
 	}
 
+	// the board takes taps only on this player's turn: always, but in the team battle
+	protected virtual bool MyTurn()
+	{
+		return true;
+	}
+
 	// card ids 1-12 are grade 1, 13-24 grade 2, 25-34 grade 3, 35-44 grade 4, 45-54 grade 5, the rest grade 6
 	static int Grade(int card)
 	{
@@ -216,7 +229,7 @@ public class BaseBattleManager : MonoBehaviour {
 	}
 
 	// the bonus of this player's cards for an item: +1 for its grade-1 card, +2 for grade 2 (super shield goes on)
-	int Bonus(int kind)
+	protected int Bonus(int kind)
 	{
 		int[] cards = { kind, kind + 12, kind == 9 ? 31 : -1, kind == 9 ? 41 : -1, kind == 9 ? 51 : -1 };
 		int bonus = 0;
@@ -273,7 +286,7 @@ public class BaseBattleManager : MonoBehaviour {
 		Send("324", new SFSObject());
 	}
 
-	void ForwardBy(int n)
+	protected void ForwardBy(int n)
 	{
 		List<int> cells = new List<int>();
 		List<int> shown = new List<int>();
@@ -296,7 +309,7 @@ public class BaseBattleManager : MonoBehaviour {
 		lblNextNumber.text = string.Empty;
 	}
 
-	void Finish()
+	protected void Finish()
 	{
 		StopPlay();
 		lblRush.text = string.Empty;
@@ -344,7 +357,7 @@ public class BaseBattleManager : MonoBehaviour {
 		obj.PutInt("4", kind);
 		obj.PutInt("310", Aim());
 		Send("341", obj);
-		if (kind == 5)
+		if (kind == 5 && MyTurn())
 			ForwardBy(2 + Bonus(kind));
 		else if (kind == 6)
 			hint.ShowBorder(3 + Bonus(kind));

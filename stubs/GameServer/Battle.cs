@@ -4,7 +4,8 @@
 // player's progress, relays the moves to the others, and judges the rest: ten taps in a row send a joke at the
 // leading rival, every tenth number earns an item box, each active card fires once, shields (a count of blocks) stop
 // attacks, and the cards' chances (reflect, target all) are rolled here. When one player is left, it wins (forceWin).
-// The moves a player makes on its own board (forward, backward, mix) are reported by that player.
+// The moves a player makes on its own board (forward, backward, mix) are reported by that player. The team battle
+// (TeamBattle.cs) runs on the same code: a fighter's Partner shares its progress, and is no rival.
 // The requests (cmd "11", type under "11", named after CommandList): 302 the numbers, 301 ready (the board is set),
 // 320 a tap (322 cell, 323 the number that came in), 324 a wrong tap, 374 forward and 370 backward (313 count,
 // 322 cells, 323 numbers), 372 mixed (323 the board), 341 an item box (4 kind 1-9, 310 target), 353 a monkey card
@@ -21,7 +22,9 @@ namespace GameServer
 		public User User;
 		public int[] Cards = new int[2];
 		public bool[] Used = new bool[2];
-		public int Start, Next, Combo, BoxesUsed, Shield, SuperShield, Forward, Back, Lead, Place;
+		public int Start, Next, Combo, BoxesUsed, Shield, SuperShield, Forward, Back, Lead, Place, Side;
+		// the team battle's partner (null in the solo battle, or alone)
+		public Fighter Partner;
 		public bool Ready, Done, Left, JokeGuarded;
 
 		public bool Has(params int[] cards) { return Cards.Any(c => c > 0 && cards.Contains(c)); }
@@ -79,11 +82,16 @@ namespace GameServer
 					m.User.Cards.TryGetValue(card.ToString(), out owned);
 					x.Cards[slot - 1] = owned > 0 ? card : 0;
 				}
-				x.Start = x.Has(56) ? rnd.Next(6, 11) : x.Has(48) ? rnd.Next(2, 6) : 1;
-				x.Next = x.Start;
+				x.Start = x.Next = StartOf(x);
 				f.Players.Add(x);
 			}
 			return f;
+		}
+
+		// where a player's board starts: its cards 48 and 56 skip the first numbers
+		internal static int StartOf(Fighter x)
+		{
+			return x.Has(56) ? rnd.Next(6, 11) : x.Has(48) ? rnd.Next(2, 6) : 1;
 		}
 
 		// the item bonus of a player's cards: +1 for the grade-1 card of that item, +2 for grade 2; super shield goes on
@@ -108,10 +116,16 @@ namespace GameServer
 		{
 			SFSObject p = new SFSObject();
 			p.PutInt(key, x.User.Id);
+			if (x.Partner != null) TeamBattle.Pair(p, x);
 			return p;
 		}
 
-		static Fighter Me(Session s, out Fight f)
+		static IEnumerable<Fighter> Rivals(Fight f, Fighter me)
+		{
+			return f.In.Where(x => x != me && x != me.Partner && !x.Done);
+		}
+
+		internal static Fighter Me(Session s, out Fight f)
 		{
 			Room r = Rooms.RoomOf(s.Server.State, s.User);
 			f = r == null ? null : r.Fight;
@@ -119,7 +133,7 @@ namespace GameServer
 		}
 
 		[Handles("11", "302")]
-		static void Numbers(Session s, ISFSObject p)
+		internal static void Numbers(Session s, ISFSObject p)
 		{
 			Fight f;
 			if (Me(s, out f) == null) return;
@@ -134,6 +148,7 @@ namespace GameServer
 				o.PutInt("card2", x.Cards[1]);
 				o.PutInt("start", x.Start);
 				o.PutUtfString("joke", x.User.Joker);
+				if (x.Partner != null) TeamBattle.Pair(o, x);
 				each.PutSFSObject(x.User.Id.ToString(), o);
 			}
 			SFSObject r = new SFSObject();
@@ -143,7 +158,7 @@ namespace GameServer
 		}
 
 		[Handles("11", "301")]
-		static void Ready(Session s, ISFSObject p)
+		internal static void Ready(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -155,7 +170,7 @@ namespace GameServer
 		}
 
 		[Handles("11", "320")]
-		static void Tap(Session s, ISFSObject p)
+		internal static void Tap(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -172,7 +187,7 @@ namespace GameServer
 		}
 
 		[Handles("11", "324")]
-		static void WrongTap(Session s, ISFSObject p)
+		internal static void WrongTap(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -181,7 +196,7 @@ namespace GameServer
 
 		// a player skipped numbers (a forward item, or the double-clear cards 28 and 38 one at a time)
 		[Handles("11", "374")]
-		static void Forwarded(Session s, ISFSObject p)
+		internal static void Forwarded(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -196,7 +211,7 @@ namespace GameServer
 
 		// a player went back after a back attack, as far as the attack sent it
 		[Handles("11", "370")]
-		static void Backward(Session s, ISFSObject p)
+		internal static void Backward(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -214,11 +229,12 @@ namespace GameServer
 			o.PutInt("313", p.GetInt("313"));
 			o.PutIntArray("322", p.GetIntArray("322") ?? new int[0]);
 			o.PutIntArray("323", p.GetIntArray("323") ?? new int[0]);
+			o.PutInt("wait", me.Next);
 			All(f, type, o, me);
 		}
 
 		[Handles("11", "372")]
-		static void Mixed(Session s, ISFSObject p)
+		internal static void Mixed(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -230,6 +246,7 @@ namespace GameServer
 
 		static void Moved(State st, Fight f, Fighter me)
 		{
+			if (me.Partner != null) me.Partner.Next = me.Next;
 			List<Fighter> racing = f.In.OrderByDescending(x => x.Next).ToList();
 			if (racing.Count > 1 && racing[0] != f.Leader && racing[0].Next > racing[1].Next)
 			{
@@ -244,6 +261,11 @@ namespace GameServer
 			{
 				me.Place = ++f.Finished;
 				me.Done = true;
+				if (me.Partner != null)
+				{
+					me.Partner.Place = me.Place;
+					me.Partner.Done = true;
+				}
 				if (me.Place == 1)
 					foreach (Fighter x in f.In.Where(x => !x.Done))
 					{
@@ -258,7 +280,7 @@ namespace GameServer
 		// ten taps in a row: a banana, ice, panorama or real joke, in turn, at the rival furthest ahead
 		static void Joke(Fight f, Fighter me)
 		{
-			Fighter v = f.In.Where(x => x != me && !x.Done).OrderByDescending(x => x.Next).FirstOrDefault();
+			Fighter v = Rivals(f, me).OrderByDescending(x => x.Next).FirstOrDefault();
 			if (v == null) return;
 			if (v.Has(61) && !v.JokeGuarded)
 			{
@@ -275,7 +297,7 @@ namespace GameServer
 
 		// an item box: one for each tenth number the player has reached
 		[Handles("11", "341")]
-		static void ItemBox(Session s, ISFSObject p)
+		internal static void ItemBox(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -287,13 +309,13 @@ namespace GameServer
 			List<Fighter> targets = new List<Fighter>();
 			if (kind <= Flip)
 			{
-				Fighter t = f.In.FirstOrDefault(x => x.User.Id == p.GetInt("310") && x != me && !x.Done);
+				Fighter t = Rivals(f, me).FirstOrDefault(x => x.User.Id == p.GetInt("310"));
 				if (Roll(me.Has(46) ? 40 : me.Has(37) ? 30 : me.Has(27) ? 20 : 0) || t == null)
-					targets.AddRange(f.In.Where(x => x != me && !x.Done));
+					targets.AddRange(Rivals(f, me));
 				else targets.Add(t);
 			}
 			Info(f, me, kind, targets);
-			if (kind == Forward) me.Forward += 2 + b;
+			if (kind == Forward) TeamBattle.Mover(f, me).Forward += 2 + b;
 			else if (kind == Shield || kind == SuperShield)
 			{
 				if (kind == Shield) me.Shield += 1 + b;
@@ -390,7 +412,7 @@ namespace GameServer
 		// an active card, once a battle: shoot (25, 35), silence (30 one, 40 and 50 all), flame (45), the joker's
 		// letters (12, 24, 34, 44, 54); the other cards work by themselves
 		[Handles("11", "353")]
-		static void MonkeyCard(Session s, ISFSObject p)
+		internal static void MonkeyCard(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -401,8 +423,8 @@ namespace GameServer
 			int joker = Array.IndexOf(jokers, card);
 			if (joker < 0 && !new[] { 25, 35, 30, 40, 50, 45 }.Contains(card)) return;
 			me.Used[slot] = true;
-			Fighter t = f.In.FirstOrDefault(x => x.User.Id == p.GetInt("310") && x != me && !x.Done) ?? f.In.Where(x => x != me && !x.Done).OrderByDescending(x => x.Next).FirstOrDefault();
-			List<Fighter> targets = card == 40 || card == 50 ? f.In.Where(x => x != me && !x.Done).ToList() : t == null ? new List<Fighter>() : new List<Fighter> { t };
+			Fighter t = Rivals(f, me).FirstOrDefault(x => x.User.Id == p.GetInt("310")) ?? Rivals(f, me).OrderByDescending(x => x.Next).FirstOrDefault();
+			List<Fighter> targets = card == 40 || card == 50 ? Rivals(f, me).ToList() : t == null ? new List<Fighter>() : new List<Fighter> { t };
 			Info(f, me, 100 + card, targets);
 			foreach (Fighter x in targets)
 			{
@@ -414,7 +436,7 @@ namespace GameServer
 		}
 
 		[Handles("11", "306")]
-		static void RushOver(Session s, ISFSObject p)
+		internal static void RushOver(Session s, ISFSObject p)
 		{
 			Fight f;
 			Fighter me = Me(s, out f);
@@ -428,10 +450,11 @@ namespace GameServer
 			Fighter x = f.Players.FirstOrDefault(p => p.User == u);
 			if (x == null || f.Over) return;
 			x.Left = x.Done = true;
-			if (f.In.Count() == 1) End(st, f, true);
+			// one side left wins: a player, or a pair (counted by its side 0, or by the one left of it)
+			if (f.In.Count(y => y.Partner == null || y.Partner.Left || y.Side == 0) == 1) End(st, f, true);
 			else
 			{
-				All(f, "userLeave", Who("314", x));
+				foreach (Fighter y in f.In) To(f, y, y == x.Partner ? "pairLeave" : "userLeave", Who("314", x));
 				if (f.In.All(y => y.Done)) End(st, f, false);
 			}
 		}
@@ -443,49 +466,57 @@ namespace GameServer
 			return Math.Max(0, g - x.User.WinsToday + 1) * 100;
 		}
 
+		// a player's reward for its place (0 first): score and coins, now and then a card for the winner
+		internal static void Reward(Fighter x, int place, out int score, out int coin, out int card)
+		{
+			User u = x.User;
+			long today = State.Now / State.DayMs;
+			score = x.Reached * 10 + (place == 0 ? 300 : place == 1 ? 100 : 0) + x.Lead * 50;
+			coin = place == 0 ? 30 : place == 1 ? 20 : 10;
+			card = 0;
+			if (u.Data["coinBoostStart"] + u.Data["coinBoostTime"] > State.Now) coin *= 2;
+			if (place == 0)
+			{
+				if (u.WinDay != today) u.WinsToday = 0;
+				u.WinDay = today;
+				u.WinsToday++;
+				score += score * WinBonus(x, new[] { 10, 22, 32, 42, 52, 58 }) / 100;
+				coin += coin * WinBonus(x, new[] { 11, 23, 33, 43, 53, 59 }) / 100;
+				if (Roll((int)Math.Min(30, (u.Data["winStreak"] + 10) / 10)))
+				{
+					card = rnd.Next(1, 13);
+					u.AddCard(card, 1);
+				}
+				u.Data["winStreak"]++;
+				u.Data["nWinRandom"]++;
+			}
+			else u.Data["winStreak"] = 0;
+			if (place < 3) u.Data[new[] { "n1st", "n2nd", "n3rd" }[place]]++;
+			u.Data["coin"] += coin;
+			u.Data["scoreCurrent"] += score;
+			u.Submitted["scoreCurrent"] = State.Now;
+			if (u.Data["scoreCurrent"] > u.Data["scoreBest"])
+			{
+				u.Data["scoreBest"] = u.Data["scoreCurrent"];
+				u.Submitted["scoreBest"] = State.Now;
+			}
+			u.Data["dailyBattle"]++;
+			u.Data["weeklyBattle"]++;
+		}
+
 		static void End(State st, Fight f, bool forced)
 		{
 			f.Over = true;
+			if (f.Room.Kind == "team")
+			{
+				TeamBattle.End(st, f, forced);
+				return;
+			}
 			List<Fighter> order = f.Players.OrderBy(x => x.Left).ThenBy(x => x.Place == 0).ThenBy(x => x.Place).ThenByDescending(x => x.Next).ToList();
 			int n = order.Count;
 			int[] scores = new int[n], coins = new int[n], cards = new int[n];
-			long today = State.Now / State.DayMs;
 			for (int i = 0; i < n; i++)
-			{
-				Fighter x = order[i];
-				User u = x.User;
-				if (x.Left) continue;
-				scores[i] = x.Reached * 10 + (i == 0 ? 300 : i == 1 ? 100 : 0) + x.Lead * 50;
-				coins[i] = i == 0 ? 30 : i == 1 ? 20 : 10;
-				if (u.Data["coinBoostStart"] + u.Data["coinBoostTime"] > State.Now) coins[i] *= 2;
-				if (i == 0)
-				{
-					if (u.WinDay != today) u.WinsToday = 0;
-					u.WinDay = today;
-					u.WinsToday++;
-					scores[i] += scores[i] * WinBonus(x, new[] { 10, 22, 32, 42, 52, 58 }) / 100;
-					coins[i] += coins[i] * WinBonus(x, new[] { 11, 23, 33, 43, 53, 59 }) / 100;
-					if (Roll((int)Math.Min(30, (u.Data["winStreak"] + 10) / 10)))
-					{
-						cards[i] = rnd.Next(1, 13);
-						u.AddCard(cards[i], 1);
-					}
-					u.Data["winStreak"]++;
-					u.Data["nWinRandom"]++;
-				}
-				else u.Data["winStreak"] = 0;
-				if (i < 3) u.Data[new[] { "n1st", "n2nd", "n3rd" }[i]]++;
-				u.Data["coin"] += coins[i];
-				u.Data["scoreCurrent"] += scores[i];
-				u.Submitted["scoreCurrent"] = State.Now;
-				if (u.Data["scoreCurrent"] > u.Data["scoreBest"])
-				{
-					u.Data["scoreBest"] = u.Data["scoreCurrent"];
-					u.Submitted["scoreBest"] = State.Now;
-				}
-				u.Data["dailyBattle"]++;
-				u.Data["weeklyBattle"]++;
-			}
+				if (!order[i].Left) Reward(order[i], i, out scores[i], out coins[i], out cards[i]);
 			SFSObject o = new SFSObject();
 			o.PutInt("5", n);
 			o.PutIntArray("330", order.Select(x => x.User.Id).ToArray());

@@ -45,6 +45,7 @@ namespace GameServer
 			r.PutIntArray("482", me.Invites.Select(i => i.From).ToArray());
 			r.PutUtfStringArray("type", me.Invites.Select(i => i.Type).ToArray());
 			r.PutUtfStringArray("room", me.Invites.Select(i => i.Room).ToArray());
+			me.Invites.Clear();
 			r.PutSFSObject("5", Objects.Of(me.Data));
 			s.Send("2", "530", r);
 		}

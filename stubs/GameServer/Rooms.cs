@@ -4,7 +4,8 @@
 // that is not playing; with none, the player waits in a room of its own with its seats open, and is sent that room
 // (76) as its host when someone comes. Everyone but the host readies (63), then the host starts (75): each pays a
 // banana and the battle (Battle.cs) begins. A member who leaves (1/27, a kick, another room, or a dropped connection)
-// is gone; when the host goes, so does the room, once its battle is over.
+// is gone; when the host goes, so does the room, once its battle is over. A team room (TeamBattle.cs) has 6 seats,
+// seat = pair * 2 + side, and takes its requests on cmd "79".
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -103,6 +104,9 @@ namespace GameServer
 					o.Ready = false;
 					if (!o.InGame) r.Send(o, "65", Id(m.User.Id));
 				}
+			if (r.Kind == "team" && r.Host != null)
+				foreach (Member o in r.Members)
+					if (!o.InGame) r.Send(o, "63", Id(r.Host.Id));
 			if (!r.Members.Any()) Close(st, r);
 		}
 
@@ -140,9 +144,10 @@ namespace GameServer
 			foreach (string k in new[] { "league", "n1st", "n2nd", "n3rd", "winStreak" }) o.PutLong(k, m.User.Data[k]);
 			o.PutLong("slotCard1", Card(m.User, 1));
 			o.PutLong("slotCard2", Card(m.User, 2));
-			o.PutBool("ready", m.Ready);
+			o.PutBool("ready", TeamBattle.Ready(r, m));
 			o.PutInt("leader", r.Host.Id);
-			o.PutLong("seat", m.Seat);
+			o.PutLong("seat", r.Kind == "team" ? m.Seat / 2 : m.Seat);
+			if (r.Kind == "team") o.PutLong("side", m.Seat % 2);
 			return o;
 		}
 
@@ -169,7 +174,15 @@ namespace GameServer
 					r.Send(m, "76", Users(r, r.Members));
 				}
 				else r.Send(m, "61", Users(r, new[] { me }));
-			r.Send(me, "61", Users(r, others));
+			r.Send(me, "61", Users(r, r.Kind == "team" ? r.Members : others));
+		}
+
+		// an invited player (Invite.cs) takes the lowest free seat
+		public static bool Enter(Room r, Session s)
+		{
+			int seat = System.Array.FindIndex(r.Seats, m => m == null);
+			if (seat > 0) Join(r, s, seat);
+			return seat > 0;
 		}
 
 		static int OpenSeat(Room r)
@@ -182,20 +195,22 @@ namespace GameServer
 		[Handles("1", "24")]
 		static void Create(Session s, ISFSObject p)
 		{
-			if (p.GetUtfString("60") != "solo") return;
+			string kind = p.GetUtfString("60");
+			if (kind != "solo" && kind != "team") return;
 			Leave(s.Server.State, s.User);
-			Room r = Open(s, "solo", "16", 3, false);
-			r.Send(r.Seats[0], "61", Users(r, new Member[0]));
+			Room r = Open(s, kind, kind == "solo" ? "16" : "80", kind == "solo" ? 3 : 6, false);
+			r.Send(r.Seats[0], "61", Users(r, kind == "solo" ? new Member[0] : r.Members));
 		}
 
 		[Handles("1", "23")]
 		static void Quick(Session s, ISFSObject p)
 		{
-			if (p.GetUtfString("60") != "solo") return;
+			string kind = p.GetUtfString("60");
+			if (kind != "solo" && kind != "team") return;
 			State st = s.Server.State;
 			Leave(st, s.User);
-			Room r = st.Rooms.FirstOrDefault(x => x.Kind == "solo" && x.Host != null && x.Fight == null && !x.Members.Any(m => m.InGame) && OpenSeat(x) > 0);
-			if (r == null) Open(s, "solo", "16", 3, true);
+			Room r = st.Rooms.FirstOrDefault(x => x.Kind == kind && x.Host != null && x.Fight == null && !x.Members.Any(m => m.InGame) && OpenSeat(x) > 0);
+			if (r == null) Open(s, kind, kind == "solo" ? "16" : "80", kind == "solo" ? 3 : 6, true);
 			else Join(r, s, OpenSeat(r));
 		}
 
@@ -219,7 +234,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "76")]
-		static void All(Session s, ISFSObject p)
+		internal static void All(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Mine(s, out me);
@@ -229,13 +244,13 @@ namespace GameServer
 		}
 
 		[Handles("15", "63")]
-		static void Ready(Session s, ISFSObject p)
+		internal static void Ready(Session s, ISFSObject p)
 		{
 			SetReady(s, true, "63");
 		}
 
 		[Handles("15", "cancelReady")]
-		static void CancelReady(Session s, ISFSObject p)
+		internal static void CancelReady(Session s, ISFSObject p)
 		{
 			SetReady(s, false, "cancelReady");
 		}
@@ -251,7 +266,7 @@ namespace GameServer
 
 		// the card goes into slot 1 or 2 if the player owns it (0 empties the slot); slot 2 needs an open card socket
 		[Handles("15", "57")]
-		static void SetCard(Session s, ISFSObject p)
+		internal static void SetCard(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Mine(s, out me);
@@ -266,7 +281,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "cekCard")]
-		static void CheckCard(Session s, ISFSObject p)
+		internal static void CheckCard(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Mine(s, out me);
@@ -279,7 +294,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "72")]
-		static void Chat(Session s, ISFSObject p)
+		internal static void Chat(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Mine(s, out me);
@@ -291,7 +306,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "69")]
-		static void OpenToRandom(Session s, ISFSObject p)
+		internal static void OpenToRandom(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Hosted(s, out me);
@@ -307,7 +322,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "70")]
-		static void CloseToRandom(Session s, ISFSObject p)
+		internal static void CloseToRandom(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Hosted(s, out me);
@@ -316,7 +331,7 @@ namespace GameServer
 		}
 
 		[Handles("15", "66")]
-		static void Kick(Session s, ISFSObject p)
+		internal static void Kick(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Hosted(s, out me);
@@ -328,14 +343,14 @@ namespace GameServer
 
 		// the host starts when every other member is ready; each pays a banana
 		[Handles("15", "75")]
-		static void Start(Session s, ISFSObject p)
+		internal static void Start(Session s, ISFSObject p)
 		{
 			Member me;
 			Room r = Hosted(s, out me);
 			if (r == null) return;
 			List<Member> all = r.Members.ToList();
 			foreach (Member m in all) Banana.Regenerate(m.User);
-			if (all.Count < 2 || all.Any(m => m != me && !m.Ready) || all.Any(m => m.User.Data["banana"] < 1)) return;
+			if (all.Count < 2 || all.Any(m => m != me && !m.Ready) || all.Any(m => m.User.Data["banana"] < 1) || (r.Kind == "team" && TeamBattle.Pairs(r) < 2)) return;
 			State st = s.Server.State;
 			foreach (Member m in all)
 			{
@@ -344,6 +359,11 @@ namespace GameServer
 				u.Data["banana"]--;
 				m.Ready = false;
 				m.InGame = true;
+				if (r.Kind == "team")
+				{
+					r.Send(m, "64", TeamBattle.Ranking(st, u));
+					continue;
+				}
 				List<User> rank = st.Users.Where(x => x == u || u.Friends.Contains(x.Id)).OrderByDescending(x => x.Data["scoreCurrent"]).ToList();
 				SFSObject o = new SFSObject();
 				o.PutInt("totalFriend", rank.Count);
@@ -355,7 +375,7 @@ namespace GameServer
 				o.PutUtfStringArray("loginNames", rank.Select(x => x.Name).ToArray());
 				r.Send(m, "64", o);
 			}
-			r.Fight = Battle.Begin(r);
+			r.Fight = r.Kind == "team" ? TeamBattle.Begin(r) : Battle.Begin(r);
 		}
 	}
 }

@@ -140,6 +140,8 @@ namespace GameServer
 		public readonly List<User> Users = new List<User>();
 		// the battle rooms (Rooms.cs)
 		public readonly List<Room> Rooms = new List<Room>();
+		// the pairs that played a team battle together, with their best score (TeamBattle.cs)
+		public readonly List<Team> Teams = new List<Team>();
 		// Google billing order id → the developer payload of its verified purchase ("<user id>:<login id>:<product>"), "" once credited
 		public readonly Dictionary<string, string> Orders = new Dictionary<string, string>();
 		public WeekResult LastWeek = new WeekResult();

@@ -194,7 +194,14 @@ namespace UnityEngine
 		static Component ShallowCopy(Component c)
 		{
 			Component k;
-			if (c.GetType().Assembly == typeof(Player).Assembly) k = (Component)memberwise.Invoke(c, null);
+			if (c.GetType().Assembly == typeof(Player).Assembly)
+			{
+				k = (Component)memberwise.Invoke(c, null);
+				// but no handlers: Unity serializes no delegate (an NGUI listener's onClick stays with the original)
+				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(k, null);
+			}
 			else
 			{
 				k = (Component)Activator.CreateInstance(c.GetType(), true);

@@ -30,10 +30,10 @@ public class BackKeyTests
 		using (Play play = new Play())
 		{
 			play.GuestToMainMenu();
-			play.Do("click btPlay");
+			play.Do("click bt_play");
 			play.Wait(0.5f);
 			play.Do("click bt_mode_1");
-			play.Do("click btnPlay");
+			play.Do("click bt_play");
 			Assert.True(play.Until(() => GameClassicManager.instance != null));
 			play.Do("back");
 			play.Wait(0.5f);

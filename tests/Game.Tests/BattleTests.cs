@@ -62,7 +62,7 @@ public class BattleTests
 	}
 
 	// A guest on a bare SmartFox client; Got waits (running the game's frames) for a message of cmd and type.
-	sealed class Rival : IDisposable
+	internal sealed class Rival : IDisposable
 	{
 		readonly SmartFox sfs = new SmartFox();
 		readonly Play play;
@@ -111,7 +111,7 @@ public class BattleTests
 	}
 
 	// A new guest at the main menu; with cards, the server gives them and the game starts again to load them.
-	static GameServer.User ToMainMenu(Play play, params int[] cards)
+	internal static GameServer.User ToMainMenu(Play play, params int[] cards)
 	{
 		play.GuestToMainMenu();
 		GameServer.User user = play.server.State.Users.Last();
@@ -154,7 +154,7 @@ public class BattleTests
 	}
 
 	// runs the game's frames in real time, for what the server does on its own clock (a dropped connection)
-	static bool RealTimeUntil(Func<bool> done)
+	internal static bool RealTimeUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 500 && !done(); i++)
 		{

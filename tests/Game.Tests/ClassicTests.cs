@@ -20,10 +20,10 @@ public class ClassicTests : IDisposable
 	public static bool StartGame(Play play, int mode)
 	{
 		play.Wait(0.5f);
-		play.Do("click btPlay");
+		play.Do("click bt_play");
 		play.Wait(0.5f);
 		play.Do("click bt_mode_" + mode);
-		play.Do("click btnPlay");
+		play.Do("click bt_play");
 		return play.Until(() => (GameClassicManager.instance != null && GameClassicManager.instance.gameStart) ||
 			(GameInfiniteManager.instance != null && GameInfiniteManager.instance.gameStart));
 	}
@@ -115,10 +115,10 @@ public class ClassicTests : IDisposable
 				user.Data["banana"] = 0;
 				user.Data["bananaTimer"] = GameServer.State.Now;
 			}
-			play.Do("click btPlay");
+			play.Do("click bt_play");
 			play.Wait(0.5f);
 			play.Do("click bt_mode_1");
-			play.Do("click btnPlay");
+			play.Do("click bt_play");
 			Assert.True(play.Until(() => Player.Scenes().Contains("WarningOkScene")));
 			play.Wait(0.1f);
 			Assert.StartsWith("You don't have banana to play the game", play.Label("txLabel"));
@@ -128,15 +128,15 @@ public class ClassicTests : IDisposable
 			Assert.True(play.Until(() => Player.Scenes().Contains("tutorialScene")));
 			play.Wait(0.5f);
 			play.Do("click bgScene6");
-			play.Do("click btPlay");
+			play.Do("click bt_play");
 			play.Wait(0.5f);
-			play.Do("click btnPlay");
+			play.Do("click bt_play");
 			play.Wait(0.1f);
 			Assert.Contains("needBanana", Player.Scenes());
 			Assert.False(GameObject.Find("btnInvite").collider.enabled);
 			play.Do("click btnClose");
 			Assert.DoesNotContain("needBanana", Player.Scenes());
-			play.Do("click btnPlay");
+			play.Do("click bt_play");
 			play.Wait(0.1f);
 			play.Do("click btnShop");
 			Assert.Contains("shop2Scene", Player.Scenes());

@@ -60,7 +60,7 @@ public class InventoryTests
 				x.Data["coin"] = 3100 * 2;
 			});
 			OpenInventory(play);
-			play.Do("click goToCardCombiner");
+			play.Do("click bt_cardCombine");
 			Assert.True(play.Until(() => cardCombiner.instance != null));
 			play.Wait(0.5f);
 			// the combiner's cards, highest first: card_0 the 14, card_1 the 5s, card_2 the 3s
@@ -76,12 +76,12 @@ public class InventoryTests
 			play.Do("click card_1");
 			Assert.Equal("10%", play.Label("txBarValue"));
 			Assert.Equal("PRICE         [FFD801]3,100", play.Label("txPrice"));
-			play.Do("click btCombine");
+			play.Do("click bt_Combine");
 			Assert.True(play.Until(() => play.Label("txResult") == "COMBINATION FAILED"));
 			Assert.Equal(2, u.Cards["3"]);
 			Assert.Equal(3, u.Cards["5"]);
 			Assert.Equal(1, u.Data["chanceCombine"]);
-			play.Do("click btOkResult");
+			play.Do("click bt_ok");
 			Assert.True(play.Until(() => cardCombiner.instance.btCombine.enabled));
 			Assert.Equal("1%", play.Label("txBarValue"));
 			// 5 cards: 100%: success, a grade-2 card (the 13, which the player had none of)
@@ -91,19 +91,19 @@ public class InventoryTests
 			play.Do("click card_1");
 			play.Do("click card_1");
 			Assert.Equal("100%", play.Label("txBarValue"));
-			play.Do("click btCombine");
+			play.Do("click bt_Combine");
 			Assert.True(play.Until(() => play.Label("txResult") == "COMBINATION SUCCESSFUL"));
 			Assert.Equal(new[] { "13", "14" }, u.Cards.Where(c => c.Value > 0).Select(c => c.Key).OrderBy(k => k).ToArray());
 			Assert.Equal(0, u.Data["coin"]);
 			Assert.Equal(0, u.Data["chanceCombine"]);
 			play.Do("click btShareResult");
 			Assert.True(play.Logged("Holy yes! I got a new Monkey Card!!!"));
-			play.Do("click btOkResult");
+			play.Do("click bt_ok");
 			Assert.True(play.Until(() => cardCombiner.instance.btCombine.enabled));
 			// no coins left for the grade-2 pair
 			play.Do("click card_0");
 			play.Do("click card_1");
-			play.Do("click btCombine");
+			play.Do("click bt_Combine");
 			Assert.True(play.Until(() => Player.Scenes().Contains("PopUpMoreCoin")));
 			play.Wait(0.5f);
 			Assert.Equal("Not enough coin.\nBuy more coin?", play.Label("PopUpMoreCoin/txKet"));

@@ -38,7 +38,7 @@ public class LoginTests
 			for (int i = 0; i < 5; i++)
 				Assert.Equal(i < user.Data["banana"] ? 1f : 0f, GameObject.Find("sp_banana" + i).GetComponent<UISprite>().alpha);
 			Assert.Contains(play.Show(), l => l.Contains("/gridContent1/") && l.EndsWith("/txUserName = " + user.Name));
-			foreach (string button in new[] { "bt_play", "btShop", "btMission", "btInvite", "btMessage", "btOption", "btProfile" })
+			foreach (string button in new[] { "bt_play", "btShop", "bt_mission", "btInvite", "btMessage", "btOption", "bt_profile" })
 				Assert.True(play.Active(button), button);
 		}
 	}

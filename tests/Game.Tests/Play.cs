@@ -83,3 +83,50 @@ public sealed class Play : IDisposable
 		File.Delete(prefs);
 	}
 }
+
+// A second game: the start program in its own process, on the same server (the settings of this one, and the
+// given "NAME=value" ones), typed into as a player would.
+public sealed class SecondGame : IDisposable
+{
+	readonly System.Diagnostics.Process process;
+	readonly List<string> output = new List<string>();
+	readonly string prefs = Path.GetTempFileName();
+	int marks;
+
+	public SecondGame(params string[] settings)
+	{
+		File.WriteAllText(prefs, "{}");
+		System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+		info.Environment["PLAYER_PREFS"] = prefs;
+		foreach (string s in settings) info.Environment[s.Split('=')[0]] = s.Substring(s.IndexOf('=') + 1);
+		process = System.Diagnostics.Process.Start(info);
+		process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
+		process.BeginOutputReadLine();
+	}
+
+	// Types the commands until what they print holds the text (the other game's moves reach it in their own time).
+	public bool Until(string text, params string[] lines)
+	{
+		for (int i = 0; i < 100; i++, System.Threading.Thread.Sleep(20))
+			if (Do(lines).Any(l => l.Contains(text))) return true;
+		return false;
+	}
+
+	// Types the commands, then waits until the game has run them; what they printed.
+	public List<string> Do(params string[] lines)
+	{
+		string mark = "done" + ++marks;
+		int from;
+		lock (output) from = output.Count;
+		foreach (string line in lines.Concat(new[] { mark })) process.StandardInput.WriteLine(line);
+		System.Threading.SpinWait.SpinUntil(() => { lock (output) return output.Skip(from).Any(l => l.EndsWith("unknown command: " + mark)); }, 60000);
+		lock (output) return output.Skip(from).ToList();
+	}
+
+	public void Dispose()
+	{
+		if (!process.HasExited) process.Kill();
+		process.Dispose();
+		File.Delete(prefs);
+	}
+}

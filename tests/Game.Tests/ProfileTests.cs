@@ -45,7 +45,7 @@ public class ProfileTests
 			me.Data["coinBoostStart"] = GameServer.State.Now;
 			me.AddCard(5, 1);
 			FacebookToMainMenu(play);
-			play.Do("click btProfile");
+			play.Do("click bt_profile");
 			Assert.True(play.Until(() => profileScene.instance != null));
 			play.Wait(1);
 			Assert.Equal("01m 01s 50ms\n01m 30s 25ms", play.Label("txScoreClassic"));
@@ -53,13 +53,13 @@ public class ProfileTests
 			Assert.Equal("6\n3\n2\n1\n1,200", play.Label("txScoreBattle"));
 			Assert.Equal("59 m", play.Label("txTimeCoinBooster"));
 			Assert.True(play.Active("collections4(Clone)"));
-			foreach (string[] b in new[] { new[] { "btInventory", "inventoryScene" }, new[] { "btMission", "missionsScene" }, new[] { "boxEmblem", "divisionScene" } })
+			foreach (string[] b in new[] { new[] { "bt_inventory", "inventoryScene" }, new[] { "bt_mission", "missionsScene" }, new[] { "boxEmblem", "divisionScene" } })
 			{
 				play.Do("click " + b[0]);
 				play.Wait(0.5f);
 				Assert.Contains(b[1], Player.Scenes());
 			}
-			play.Do("click btShop");
+			play.Do("click bt_shop");
 			play.Wait(0.5f);
 			Assert.Equal("shopScene", Application.loadedLevelName);
 			play.Do("click btBack");

@@ -42,6 +42,7 @@ public class TournamentTests
 			Assert.Equal(40, LocalData1ToSky.instance.userData["crystalBanana"]);
 			play.Do("click btOk");
 			Assert.True(play.Until(() => mainMenu.instance != null));
+			play.Wait(0.2f);
 			Assert.Equal(1, me.Data["viewTournamentResult"]);
 		}
 	}
@@ -57,7 +58,7 @@ public class TournamentTests
 			Scored(play.server.State, "Ace", "scoreCurrent=800 infiniteCurrent=50");
 			Scored(play.server.State, "Bo", "infiniteCurrent=30");
 			ProfileTests.FacebookToMainMenu(play);
-			play.Do("click btMission");
+			play.Do("click bt_mission");
 			play.Wait(0.5f);
 			play.Do("click btntour");
 			play.Wait(0.5f);
