@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
