@@ -37,7 +37,7 @@ public class BattleTests
 		// Types the commands until what they print holds the text (the other game's moves reach it in their own time).
 		public bool Until(string text, params string[] lines)
 		{
-			for (int i = 0; i < 100; i++, Thread.Sleep(20))
+			for (int i = 0; i < 500; i++, Thread.Sleep(20))
 				if (Do(lines).Any(l => l.Contains(text))) return true;
 			return false;
 		}
@@ -95,7 +95,7 @@ public class BattleTests
 		public ISFSObject Got(string key, string type)
 		{
 			ISFSObject found = null;
-			play.Until(() => { sfs.ProcessEvents(); return (found = got.LastOrDefault(o => o.GetUtfString(key) == type)) != null; }, 10);
+			RealTimeUntil(() => { sfs.ProcessEvents(); return (found = got.LastOrDefault(o => o.GetUtfString(key) == type)) != null; });
 			return found;
 		}
 
@@ -132,12 +132,12 @@ public class BattleTests
 		play.Do("click bt_play");
 		play.Wait(0.5f);
 		play.Do("click " + button);
-		return play.Until(() => RoomCreatorUI.instance != null && LoadingUI.instance == null, 5);
+		return RealTimeUntil(() => RoomCreatorUI.instance != null && LoadingUI.instance == null);
 	}
 
 	static bool Started(Play play)
 	{
-		return play.Until(() => GameBattleManager.instance != null && GameBattleManager.instance.isGameStart, 10);
+		return RealTimeUntil(() => GameBattleManager.instance != null && GameBattleManager.instance.isGameStart);
 	}
 
 	// Taps numbers from..to on their tiles; the cells tapped.
@@ -153,14 +153,12 @@ public class BattleTests
 		return cells;
 	}
 
-	// runs the game's frames in real time, for what the server does on its own clock (a dropped connection)
+	// runs the game's frames for up to 20 s of real time, for what other threads and processes do in their own time
+	// (the server, a bare client, a second game, a dropped connection)
 	internal static bool RealTimeUntil(Func<bool> done)
 	{
-		for (int i = 0; i < 500 && !done(); i++)
-		{
+		for (Stopwatch clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 20000; Thread.Sleep(1))
 			Player.Frame();
-			Thread.Sleep(10);
-		}
 		return done();
 	}
 
@@ -176,11 +174,11 @@ public class BattleTests
 			Assert.Equal("FREE SLOT", play.Label("userBoard1/lblInfo"));
 			play.Do("click btnRandom1");
 			second.Do("click btnQuickStart");
-			Assert.True(play.Until(() => play.Label("userBoard1/lblName") == "Guest2"));
+			Assert.True(RealTimeUntil(() => play.Label("userBoard1/lblName") == "Guest2"));
 			Assert.True(second.Until("RoomCreatorUI/userBoard1/lblName = Guest1", "wait 0.1", "show"));
 
 			second.Do("click btnReady", "wait 0.5");
-			play.Until(() => RoomCreatorUI.instance.userReady[1].activeSelf);
+			RealTimeUntil(() => RoomCreatorUI.instance.userReady[1].activeSelf);
 			play.Do("click btnStart");
 			Assert.True(second.Until("LoadLevelAdditive GameBattle", "wait 0.1"));
 			second.Do("wait 0.5");
@@ -190,11 +188,11 @@ public class BattleTests
 			Assert.Equal("Guest2", play.Label("lblOtherName0"));
 
 			second.Do(new[] { "wait 3" }.Concat(Tap(play, 1, 5)).ToArray());
-			play.Until(() => play.Label("lblOtherNumber0") == "6");
+			RealTimeUntil(() => play.Label("lblOtherNumber0") == "6");
 			Tap(play, 6, 50);
 			Assert.True(GameBattleManager.instance.imgFinish.activeSelf);
 			Assert.True(second.Until("GameBattleManager/lblRush = FINAL RUSH", "wait 0.1", "show"));
-			Assert.Contains("LoadLevel ResultBattle", second.Do("wait 6"));
+			Assert.True(SpinWait.SpinUntil(() => second.Do("wait 6").Contains("LoadLevel ResultBattle"), 30000));
 			Assert.True(play.Until(() => Application.loadedLevelName == "ResultBattleWinner"));
 			play.Wait(0.1f);
 			Assert.Equal("50", play.Label("txtNumber0"));
@@ -220,7 +218,7 @@ public class BattleTests
 			using (Rival rival = new Rival(play))
 			{
 				rival.Send("1", "23", "60", "solo");
-				Assert.True(play.Until(() => play.Label("userBoard1/lblName") == "Guest2"));
+				Assert.True(RealTimeUntil(() => play.Label("userBoard1/lblName") == "Guest2"));
 
 				play.Do("click btnCard1");
 				play.Wait(0.1f);
@@ -245,7 +243,7 @@ public class BattleTests
 				Assert.DoesNotContain("shopScene", Player.Scenes());
 
 				rival.Send("15", "63");
-				play.Until(() => RoomCreatorUI.instance.userReady[1].activeSelf);
+				RealTimeUntil(() => RoomCreatorUI.instance.userReady[1].activeSelf);
 				play.Do("click btnStart");
 				rival.IntoBattle();
 				Assert.True(Started(play));
@@ -305,7 +303,7 @@ public class BattleTests
 			{
 				play.Do("click btnRandom1");
 				rival.Send("1", "23", "60", "solo");
-				Assert.True(play.Until(() => play.Label("userBoard1/lblName") == "Guest2"));
+				Assert.True(RealTimeUntil(() => play.Label("userBoard1/lblName") == "Guest2"));
 				play.Do("click btnStart");
 				play.Wait(0.1f);
 				Assert.Equal("Someone is not ready yet.", play.Label("txLabel"));
@@ -324,9 +322,9 @@ public class BattleTests
 				rival.Got("16", "61");
 				rival.Send("15", "69", "4", 2);
 				play.Do("click btnQuickStart");
-				Assert.True(play.Until(() => RoomCreatorUI.instance != null && play.Label("userBoard1/lblName") == "Guest2"));
+				Assert.True(RealTimeUntil(() => RoomCreatorUI.instance != null && play.Label("userBoard1/lblName") == "Guest2"));
 				rival.Send("1", "27");
-				Assert.True(play.Until(() => Application.loadedLevelName == "mainMenu"));
+				Assert.True(RealTimeUntil(() => Application.loadedLevelName == "mainMenu"));
 				Assert.Equal("Host has left the room", LocalData1ToSky.instance.infoWarning);
 				Assert.Empty(play.server.State.Rooms);
 			}
@@ -347,7 +345,7 @@ public class BattleTests
 				rival.Send("1", "23", "60", "solo");
 				rival.Got("16", "61");
 				rival.Send("15", "63");
-				play.Until(() => RoomCreatorUI.instance.userReady[1].activeSelf);
+				RealTimeUntil(() => RoomCreatorUI.instance.userReady[1].activeSelf);
 				play.Do("click btnStart");
 				rival.IntoBattle();
 				Assert.True(Started(play));
@@ -357,13 +355,13 @@ public class BattleTests
 				// no item box before the tenth number; ten taps in a row send a joke at the player ahead
 				rival.Send("11", "341", "4", 1, "310", me.Id);
 				for (int i = 0; i < 10; i++) rival.Send("11", "320", "322", 0, "323", 0);
-				play.Until(() => play.Label("lblOtherNumber0") == "11");
+				RealTimeUntil(() => play.Label("lblOtherNumber0") == "11" && play.Label("lblStatus") == "Banana joke from Guest2");
 				Assert.Equal(5, GameBattleManager.instance.numbers.waitNumber);
 				Assert.Equal("Banana joke from Guest2", play.Label("lblStatus"));
 
 				// a back item sends the player back two numbers, on the board and on the server
 				rival.Send("11", "341", "4", 1, "310", me.Id);
-				Assert.True(play.Until(() => GameBattleManager.instance.numbers.waitNumber == 3));
+				Assert.True(RealTimeUntil(() => GameBattleManager.instance.numbers.waitNumber == 3));
 				play.Until(() => mine.Next == 3);
 				Assert.Equal("Guest2 used Back on Guest1", play.Label("lblInfo"));
 				Assert.NotEqual(-1, GameBattleManager.instance.numbers.findPosition(4));
@@ -371,7 +369,7 @@ public class BattleTests
 				// a super shield (the second box, at 20) takes the player's shot
 				for (int i = 0; i < 10; i++) rival.Send("11", "320", "322", 0, "323", 0);
 				rival.Send("11", "341", "4", 9, "310", 0);
-				play.Until(() => play.Label("lblOtherStatus0") == "Super Shield");
+				RealTimeUntil(() => play.Label("lblOtherStatus0") == "Super Shield");
 				play.Do("click cardSlot0");
 				Assert.True(play.Until(() => play.Label("lblOtherStatus0") == "Super Shield blocked"));
 				Assert.DoesNotContain(rival.got, o => o.GetUtfString("12") == "388");

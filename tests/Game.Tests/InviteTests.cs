@@ -118,7 +118,7 @@ public class InviteTests
 			Assert.True(bob.Until("PopUpInviteBattle/txInvite = Ann inviting you to battle.", "wait 0.1", "show"));
 			Assert.Contains("LoadLevel Loading", bob.Do("click btYes", "wait 1"));
 			Assert.True(bob.Until("RoomCreatorUI/userBoard1/lblName = Ann", "wait 0.1", "show"));
-			Assert.True(play.Until(() => play.Label("userBoard1/lblName") == "Bob"));
+			Assert.True(BattleTests.RealTimeUntil(() => play.Label("userBoard1/lblName") == "Bob"));
 			Assert.Equal(new[] { AnnId, BobId }, play.server.State.Rooms.Single().Members.Select(m => m.User.LoginId));
 		}
 	}
@@ -135,7 +135,7 @@ public class InviteTests
 				Assert.Contains("LoadLevelAdditive RoomCreator", bob.Do("click bt_play", "wait 1", "click bt_play", "wait 1", "click btnCreate", "wait 2"));
 				Assert.True(bob.Until("user_0/txUsername = Ann", "click btnInvite", "wait 1", "show"));
 				bob.Do("click user_0/animInvite", "click btSendInvite", "wait 0.5");
-				Assert.True(play.Until(() => PopUpInviteBattle.instance != null));
+				Assert.True(BattleTests.RealTimeUntil(() => PopUpInviteBattle.instance != null));
 				play.Wait(0.1f);
 				Assert.Equal("Bob inviting you to battle.\nReady to play?", play.Label("txInvite"));
 				play.Do("click btNo");
@@ -158,11 +158,11 @@ public class InviteTests
 			using (Friend dee = new Friend(play, "410004", "Dee", AnnId))
 			{
 				Assert.Equal(new[] { "online" }, cy.Invite(ann.Id).GetUtfStringArray("5"));
-				Assert.True(play.Until(() => PopUpInviteBattle.instance != null));
+				Assert.True(BattleTests.RealTimeUntil(() => PopUpInviteBattle.instance != null));
 				play.Wait(0.1f);
 				Assert.StartsWith("Cy inviting you to battle.", play.Label("txInvite"));
 				cy.Send("27", o => { });
-				Assert.True(play.Until(() => play.server.State.Rooms.Count == 0));
+				Assert.True(BattleTests.RealTimeUntil(() => play.server.State.Rooms.Count == 0));
 				play.Do("click btYes");
 				Assert.True(play.Until(() => Player.Scenes().Contains("WarningOkScene")));
 				play.Wait(0.1f);
@@ -173,7 +173,7 @@ public class InviteTests
 				play.Wait(1);
 				Assert.Null(PopUpInviteBattle.instance);
 				play.Do("click target");
-				Assert.True(play.Until(() => PopUpInviteBattle.instance != null));
+				Assert.True(BattleTests.RealTimeUntil(() => PopUpInviteBattle.instance != null));
 				play.Wait(0.1f);
 				Assert.StartsWith("Dee inviting you to battle.", play.Label("txInvite"));
 			}

@@ -107,7 +107,7 @@ public sealed class SecondGame : IDisposable
 	// Types the commands until what they print holds the text (the other game's moves reach it in their own time).
 	public bool Until(string text, params string[] lines)
 	{
-		for (int i = 0; i < 100; i++, System.Threading.Thread.Sleep(20))
+		for (int i = 0; i < 500; i++, System.Threading.Thread.Sleep(20))
 			if (Do(lines).Any(l => l.Contains(text))) return true;
 		return false;
 	}

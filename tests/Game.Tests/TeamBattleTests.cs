@@ -19,14 +19,14 @@ public class TeamBattleTests
 		play.Do("click ImgCoop");
 		play.Wait(0.5f);
 		play.Do("click " + button);
-		return play.Until(() => DuetCreateRoomUI.instance != null && LoadingUI.instance == null, 5);
+		return BattleTests.RealTimeUntil(() => DuetCreateRoomUI.instance != null && LoadingUI.instance == null);
 	}
 
 	static DuetBattleManager Battle { get { return DuetBattleManager.instance; } }
 
 	static bool Started(Play play)
 	{
-		return play.Until(() => Battle != null && Battle.isGameStart, 10);
+		return BattleTests.RealTimeUntil(() => Battle != null && Battle.isGameStart);
 	}
 
 	// the clicks on the tiles of numbers from..to, as the board shows them now
@@ -60,7 +60,7 @@ public class TeamBattleTests
 			rivals[i].Got("80", "61");
 			rivals[i].Send("79", "63");
 		}
-		Assert.True(play.Until(() => play.server.State.Rooms.Single().Members.Count(m => m.Ready) == 3));
+		Assert.True(BattleTests.RealTimeUntil(() => play.server.State.Rooms.Single().Members.Count(m => m.Ready) == 3));
 		play.Wait(0.2f);
 		play.Do("click btnStart");
 		foreach (BattleTests.Rival r in rivals)
@@ -93,16 +93,16 @@ public class TeamBattleTests
 				play.Wait(0.6f);
 				Assert.Equal("Waiting .", play.Label("userBoard" + (i + 1) + "/labelInfo"));
 				games[i].Do("click btnQuickStart", "wait 1");
-				Assert.True(play.Until(() => play.Label("userBoard" + (i + 1) + "/txtName") == "Guest" + (i + 2)));
+				Assert.True(BattleTests.RealTimeUntil(() => play.Label("userBoard" + (i + 1) + "/txtName") == "Guest" + (i + 2)));
 			}
 			Assert.True(partner.Until("DuetCreateRoomUI/userBoard0/txtName = Guest1", "wait 0.1", "show"));
 			Assert.Contains("DuetCreateRoomUI/userBoard3/txtName = Guest4", fourth.Do("wait 0.1", "show"));
 
 			foreach (SecondGame g in games) g.Do("click btnReady", "wait 0.2");
-			Assert.True(play.Until(() => play.server.State.Rooms.Single().Members.Count(m => m.Ready) == 3));
+			Assert.True(BattleTests.RealTimeUntil(() => play.server.State.Rooms.Single().Members.Count(m => m.Ready) == 3));
 			play.Wait(0.2f);
 			play.Do("click btnStart");
-			foreach (SecondGame g in games) Assert.Contains("LoadLevelAdditive DuetGameBattle", g.Do("wait 1"));
+			foreach (SecondGame g in games) Assert.True(g.Until("LoadLevelAdditive DuetGameBattle", "wait 1"));
 			Assert.True(Started(play));
 			foreach (SecondGame g in games) g.Do("wait 4");
 			Assert.Equal(4, host.Data["banana"]);
@@ -111,21 +111,22 @@ public class TeamBattleTests
 			Tap(play, 1, 10);
 			Assert.True(partner.Until("DuetBattleManager/lblNextNumber = 11", "wait 0.5", "show"));
 			partner.Do(Cells(11, 20));
-			Assert.True(play.Until(() => Battle.numbers.waitNumber == 21));
+			Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == 21));
 			Tap(play, 21, 30);
-			partner.Do("wait 0.5");
+			Assert.True(partner.Until("DuetBattleManager/lblNextNumber = 31", "wait 0.5", "show"));
 			partner.Do(Cells(31, 40));
-			Assert.True(play.Until(() => Battle.numbers.waitNumber == 41));
+			Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == 41));
 			Tap(play, 41, 50);
 			Assert.True(Battle.imgFinish.activeSelf);
 
 			// the other pair gets its final rush, then everyone the result
-			Assert.Contains("DuetBattleManager/lblRush = FINAL RUSH 5", third.Do("wait 0.1", "show"));
+			Assert.True(third.Until("DuetBattleManager/lblRush = FINAL RUSH 5", "wait 0.1", "show"));
+			Assert.True(fourth.Until("DuetBattleManager/lblRush = FINAL RUSH", "wait 0.1", "show"));
 			third.Do("wait 6");
 			fourth.Do("wait 6");
-			Assert.Contains("LoadLevel ResultTeamBattle", third.Do("wait 0.5"));
-			Assert.Contains("LoadLevel ResultTeamBattleWinner", partner.Do("wait 0.5"));
-			Assert.True(play.Until(() => Application.loadedLevelName == "ResultTeamBattleWinner"));
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => third.Do("wait 0.5").Contains("LoadLevel ResultTeamBattle"), 30000));
+			Assert.True(partner.Until("LoadLevel ResultTeamBattleWinner", "wait 0.5"));
+			Assert.True(BattleTests.RealTimeUntil(() => Application.loadedLevelName == "ResultTeamBattleWinner"));
 			play.Wait(0.1f);
 			Assert.Equal("Guest2", play.Label("txtName1"));
 			Assert.Equal("Guest4", play.Label("txtName3"));
@@ -217,7 +218,7 @@ public class TeamBattleTests
 			Assert.True(play.Active("cardSlot0"));
 			Assert.True(play.Active("cardSlot1"));
 			partner.Send("271", "353", "313", 1, "310", third.Id);
-			Assert.True(play.Until(() => !play.Active("cardSlot1")));
+			Assert.True(BattleTests.RealTimeUntil(() => !play.Active("cardSlot1")));
 			Assert.Equal(partner.Id, third.Got(" 272", "342").GetInt("312"));
 			// the player aims at no one: the shot misses the partner, who loses the card from its board
 			play.Do("click cardSlot0");
@@ -230,12 +231,12 @@ public class TeamBattleTests
 			play.Do(Cells(11, 11)[0]);
 			Assert.True(play.Logged("takes no touch: its collider is off"));
 			for (int i = 0; i < 10; i++) partner.Send("271", "320", "322", 0, "323", 0);
-			Assert.True(play.Until(() => Battle.numbers.waitNumber == 21));
+			Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == 21));
 			Assert.Equal("21", play.Label("lblOtherNumber0"));
 
 			// the partner, out of turn, takes a Forward box: the player in turn clears the numbers
 			partner.Send("271", "341", "4", 5, "310", 0);
-			Assert.True(play.Until(() => Battle.numbers.waitNumber == 23));
+			Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == 23));
 			Assert.Equal(2, partner.Got(" 272", "375").GetInt("313"));
 			Assert.True(play.Until(() => mine.Next == 23));
 		}
