@@ -22,7 +22,7 @@ public class BattleTests
 		readonly Process process;
 		readonly List<string> output = new List<string>();
 		readonly string prefs = Path.GetTempFileName();
-		int marks;
+		int marks, seen;
 
 		public SecondGame()
 		{
@@ -42,15 +42,19 @@ public class BattleTests
 			return false;
 		}
 
-		// Types the commands, then waits until the game has run them; what they printed.
+		// Types the commands, then waits until the game has run them; what it printed since the last call (the frame
+		// that follows a command may print after the mark).
 		public List<string> Do(params string[] lines)
 		{
 			string mark = "done" + ++marks;
-			int from;
-			lock (output) from = output.Count;
+			int from = seen;
 			foreach (string line in lines.Concat(new[] { mark })) process.StandardInput.WriteLine(line);
 			SpinWait.SpinUntil(() => { lock (output) return output.Skip(from).Any(l => l.EndsWith("unknown command: " + mark)); }, 60000);
-			lock (output) return output.Skip(from).ToList();
+			lock (output)
+			{
+				seen = output.Count;
+				return output.Skip(from).ToList();
+			}
 		}
 
 		public void Dispose()
@@ -264,7 +268,7 @@ public class BattleTests
 	{
 		using (Play play = new Play())
 		{
-			ToMainMenu(play);
+			GameServer.User me = ToMainMenu(play);
 			Rival rival = new Rival(play);
 			rival.Send("1", "24", "60", "solo");
 			rival.Send("15", "69", "4", 1);
@@ -277,6 +281,7 @@ public class BattleTests
 			rival.IntoBattle();
 			Assert.True(Started(play));
 			Tap(play, 1, 3);
+			Assert.True(play.Until(() => play.server.State.Rooms.Single().Fight.Players.First(x => x.User == me).Next == 4));
 			rival.Dispose();
 			Assert.True(RealTimeUntil(() => Application.loadedLevelName == "ResultBattleWinner"));
 			play.Wait(0.1f);

@@ -91,7 +91,7 @@ public sealed class SecondGame : IDisposable
 	readonly System.Diagnostics.Process process;
 	readonly List<string> output = new List<string>();
 	readonly string prefs = Path.GetTempFileName();
-	int marks;
+	int marks, seen;
 
 	public SecondGame(params string[] settings)
 	{
@@ -112,15 +112,19 @@ public sealed class SecondGame : IDisposable
 		return false;
 	}
 
-	// Types the commands, then waits until the game has run them; what they printed.
+	// Types the commands, then waits until the game has run them; what it printed since the last call (the frame
+	// that follows a command may print after the mark).
 	public List<string> Do(params string[] lines)
 	{
 		string mark = "done" + ++marks;
-		int from;
-		lock (output) from = output.Count;
+		int from = seen;
 		foreach (string line in lines.Concat(new[] { mark })) process.StandardInput.WriteLine(line);
 		System.Threading.SpinWait.SpinUntil(() => { lock (output) return output.Skip(from).Any(l => l.EndsWith("unknown command: " + mark)); }, 60000);
-		lock (output) return output.Skip(from).ToList();
+		lock (output)
+		{
+			seen = output.Count;
+			return output.Skip(from).ToList();
+		}
 	}
 
 	public void Dispose()

@@ -255,6 +255,7 @@ public class TeamBattleTests
 			Assert.Equal(rivals[0].Id, rivals[1].Got(" 272", "userLeave").GetInt("314"));
 			Tap(play, 11, 12);
 			Assert.Equal(13, Battle.numbers.waitNumber);
+			Assert.True(play.Until(() => play.server.State.Rooms.Single().Fight.Players.First(x => x.User == me).Next == 13));
 
 			// the other pair goes: the player's pair wins
 			rivals[1].Dispose();
