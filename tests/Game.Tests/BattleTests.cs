@@ -17,54 +17,6 @@ using Xunit;
 // bare SmartFox client sending what the game sends where a test needs it to do one thing at a given moment.
 public class BattleTests
 {
-	sealed class SecondGame : IDisposable
-	{
-		readonly Process process;
-		readonly List<string> output = new List<string>();
-		readonly string prefs = Path.GetTempFileName();
-		int marks, seen;
-
-		public SecondGame()
-		{
-			File.WriteAllText(prefs, "{}");
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-			info.Environment["PLAYER_PREFS"] = prefs;
-			process = Process.Start(info);
-			process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
-			process.BeginOutputReadLine();
-		}
-
-		// Types the commands until what they print holds the text (the other game's moves reach it in their own time).
-		public bool Until(string text, params string[] lines)
-		{
-			for (int i = 0; i < 500; i++, Thread.Sleep(20))
-				if (Do(lines).Any(l => l.Contains(text))) return true;
-			return false;
-		}
-
-		// Types the commands, then waits until the game has run them; what it printed since the last call (the frame
-		// that follows a command may print after the mark).
-		public List<string> Do(params string[] lines)
-		{
-			string mark = "done" + ++marks;
-			int from = seen;
-			foreach (string line in lines.Concat(new[] { mark })) process.StandardInput.WriteLine(line);
-			SpinWait.SpinUntil(() => { lock (output) return output.Skip(from).Any(l => l.EndsWith("unknown command: " + mark)); }, 60000);
-			lock (output)
-			{
-				seen = output.Count;
-				return output.Skip(from).ToList();
-			}
-		}
-
-		public void Dispose()
-		{
-			if (!process.HasExited) process.Kill();
-			process.Dispose();
-			File.Delete(prefs);
-		}
-	}
-
 	// A guest on a bare SmartFox client; Got waits (running the game's frames) for a message of cmd and type.
 	internal sealed class Rival : IDisposable
 	{
