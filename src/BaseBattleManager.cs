@@ -50,6 +50,8 @@ public class BaseBattleManager : MonoBehaviour {
 	int preState = 0;
 	float counter = 0f;
 	int itemKind = 0;
+	// the last tenth number that offered an item box: the server grants one a tenth reached
+	int boxTenth = 0;
 	bool[] cardUsed = new bool[2];
 	float silenceTime = 0f;
 	float statusTime = 0f;
@@ -268,8 +270,10 @@ public class BaseBattleManager : MonoBehaviour {
 		int paint = HasCard(55) ? 8 : HasCard(47) ? 10 : 0;
 		if (paint > 0 && shown > 0 && shown % paint == 0)
 			hint.arrayObject[cell].SetActive(true);
-		if (n % 10 == 0 && itemKind == 0 && silenceTime <= 0f)
+		Moved();
+		if (n % 10 == 0 && n > boxTenth && itemKind == 0 && silenceTime <= 0f)
 		{
+			boxTenth = n;
 			itemKind = Random.Range(1, 10);
 			itemBox.SetActive(true);
 			lblItem.text = itemNames[itemKind - 1];
@@ -296,6 +300,7 @@ public class BaseBattleManager : MonoBehaviour {
 		obj.PutIntArray("322", cells.ToArray());
 		obj.PutIntArray("323", shown.ToArray());
 		Send("374", obj);
+		Moved();
 		if (numbers.waitNumber > lastNumber)
 			Finish();
 	}
@@ -395,6 +400,7 @@ public class BaseBattleManager : MonoBehaviour {
 		obj.PutIntArray("322", cells.ToArray());
 		obj.PutIntArray("323", shown.ToArray());
 		Send("370", obj);
+		Moved();
 		hint.ClearAllHint();
 		ShowStatus(Name(userId) + ": Back " + cells.Count);
 	}
@@ -512,6 +518,11 @@ public class BaseBattleManager : MonoBehaviour {
 		otherWait[userId] = wait;
 		if (box < lblOtherNumber.Count)
 			lblOtherNumber[box].text = wait.ToString();
+	}
+
+	// this player's board moved: the team battle shows it on the partner's box
+	protected virtual void Moved()
+	{
 	}
 
 	protected int OtherWait(int userId)

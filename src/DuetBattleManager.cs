@@ -58,6 +58,11 @@ public class DuetBattleManager : BaseBattleManager {
 		return pair == 0 || gone.Contains(pair) || (numbers.waitNumber - 1) / 10 % 2 == Mine("side");
 	}
 
+	protected override void Moved()
+	{
+		OtherMoved(Mine("pair"), numbers.waitNumber);
+	}
+
 	// userId's pair moved count numbers on (back, when negative); the partner's moves are made here too, even while
 	// this player's countdown still runs
 	void PairMoved(int userId, int pair, int waitTime, int count)

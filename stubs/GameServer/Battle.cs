@@ -22,7 +22,7 @@ namespace GameServer
 		public User User;
 		public int[] Cards = new int[2];
 		public bool[] Used = new bool[2];
-		public int Start, Next, Combo, BoxesUsed, Shield, SuperShield, Forward, Back, Lead, Place, Side;
+		public int Start, Next, Top, Combo, BoxesUsed, Shield, SuperShield, Forward, Back, Lead, Place, Side;
 		// the team battle's partner (null in the solo battle, or alone)
 		public Fighter Partner;
 		public bool Ready, Done, Left, JokeGuarded;
@@ -246,7 +246,9 @@ namespace GameServer
 
 		static void Moved(State st, Fight f, Fighter me)
 		{
+			me.Top = Math.Max(me.Top, me.Next);
 			if (me.Partner != null) me.Partner.Next = me.Next;
+			if (me.Partner != null) me.Partner.Top = me.Top;
 			List<Fighter> racing = f.In.OrderByDescending(x => x.Next).ToList();
 			if (racing.Count > 1 && racing[0] != f.Leader && racing[0].Next > racing[1].Next)
 			{
@@ -302,7 +304,7 @@ namespace GameServer
 			Fight f;
 			Fighter me = Me(s, out f);
 			int kind = p.GetInt("4");
-			if (me == null || !f.Started || kind < Back || kind > SuperShield || me.BoxesUsed >= (me.Next - 1) / 10 - (me.Start - 1) / 10) return;
+			if (me == null || !f.Started || kind < Back || kind > SuperShield || me.BoxesUsed >= (me.Top - 1) / 10 - (me.Start - 1) / 10) return;
 			me.BoxesUsed++;
 			me.User.Data["nItemboxUsage"]++;
 			int b = Bonus(me, kind);

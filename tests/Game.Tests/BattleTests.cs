@@ -330,6 +330,17 @@ public class BattleTests
 				play.Do("click cardSlot0");
 				Assert.True(play.Until(() => play.Label("lblOtherStatus0") == "Super Shield blocked"));
 				Assert.DoesNotContain(rival.got, o => o.GetUtfString("12") == "388");
+
+				// one item box a tenth: 10 reached again after a back offers none, as the server grants none
+				play.Wait(1.5f);
+				Tap(play, 3, 10);
+				Assert.True(play.Active("itemBox"));
+				play.Do("click itemBox");
+				for (int i = 0; i < 10; i++) rival.Send("11", "320", "322", 0, "323", 0);
+				rival.Send("11", "341", "4", 1, "310", me.Id);
+				Assert.True(RealTimeUntil(() => GameBattleManager.instance.numbers.waitNumber < 11));
+				Tap(play, GameBattleManager.instance.numbers.waitNumber, 10);
+				Assert.False(play.Active("itemBox"));
 			}
 		}
 	}

@@ -108,9 +108,12 @@ public class TeamBattleTests
 			Assert.Equal(4, host.Data["banana"]);
 
 			// Player 1 taps 1-10, the partner 11-20, and so on: each partner's board follows the other's taps
+			// and each partner's box shows the pair's number
 			Tap(play, 1, 10);
+			Assert.Equal("11", play.Label("lblOtherNumber0"));
 			Assert.True(partner.Until("DuetBattleManager/lblNextNumber = 11", "wait 0.5", "show"));
 			partner.Do(Cells(11, 20));
+			Assert.True(partner.Until("DuetBattleManager/lblOtherNumber0 = 21", "wait 0.1", "show"));
 			Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == 21));
 			Tap(play, 21, 30);
 			Assert.True(partner.Until("DuetBattleManager/lblNextNumber = 31", "wait 0.5", "show"));
@@ -269,6 +272,28 @@ public class TeamBattleTests
 			Assert.True(play.Until(() => DuetCreateRoomUI.instance != null && LoadingUI.instance == null));
 			Assert.Equal("Guest1", play.Label("userBoard0/txtName"));
 			Assert.Null(play.Label("userBoard1/txtName"));
+		}
+	}
+
+	[Fact]
+	public void AHostWithOnePairReadyCannotStartAlone()
+	{
+		using (Play play = new Play())
+		{
+			BattleTests.ToMainMenu(play);
+			Assert.True(ToTeamRoom(play, "btnCreate"));
+			play.Do("click btnRandom1");
+			using (BattleTests.Rival partner = new BattleTests.Rival(play))
+			{
+				partner.Send("1", "23", "60", "team");
+				partner.Got("80", "61");
+				partner.Send("79", "63");
+				Assert.True(BattleTests.RealTimeUntil(() => play.server.State.Rooms.Single().Members.Count(m => m.Ready) == 1));
+				play.Wait(0.2f);
+				play.Do("click btnStart");
+				play.Wait(0.1f);
+				Assert.Equal("Cannot start alone.", play.Label("txLabel"));
+			}
 		}
 	}
 }
