@@ -49,7 +49,8 @@ namespace UnityEngine
 
 		static void Command(string command, string rest)
 		{
-			Release();
+			// a press is held while time runs and the screen is read; the next touch lifts it
+			if (command != "wait" && command != "show") Release();
 			switch (command)
 			{
 			case "quit": break;
@@ -112,8 +113,10 @@ namespace UnityEngine
 
 		static void Type(UIInput input, string text)
 		{
-			input.text = text;
-			if (input.onSubmit != null) input.onSubmit(text);
+			// the device's keyboard keeps the first maxChars, as NGUI cuts it; a handler's exception is logged
+			input.text = input.maxChars > 0 && text.Length > input.maxChars ? text.Substring(0, input.maxChars) : text;
+			try { if (input.onSubmit != null) input.onSubmit(input.text); }
+			catch (Exception e) { Player.Fail(e); }
 		}
 
 		static void Drag(GameObject from, GameObject to)

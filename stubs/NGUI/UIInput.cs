@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIInput (Tasharen NGUI 2.x): keeps the typed text; the console's `type` sets it and
-// calls onSubmit, as pressing Enter on the device's keyboard does.
+// Stand-in for NGUI's UIInput (Tasharen NGUI 2.x): keeps the typed text; the console's `type` sets it (cut to
+// maxChars) and calls onSubmit, as pressing Enter on the device's keyboard does.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour

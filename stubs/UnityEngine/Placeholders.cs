@@ -124,7 +124,8 @@ namespace UnityEngine
 
 		static Object Resolve(Component c, Type type, string name, Building scene, int depth)
 		{
-			GameObject named = scene == null ? null : scene.entries.FirstOrDefault(o => o.name == name)
+			GameObject named = scene == null ? null : scene.entries.FirstOrDefault(o => o.name == name && o.transform.parent == c.transform)
+				?? scene.entries.FirstOrDefault(o => o.name == name)
 				?? scene.entries.FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase));
 			if (type == typeof(GameObject))
 				return named ?? GrowChild(c.gameObject, name);

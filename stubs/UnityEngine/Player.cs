@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static partial class Player
 	{
-		class Entry { public string name; public List<Type> scripts = new List<Type>(); }
+		class Entry { public string name; public bool hidden; public List<Type> scripts = new List<Type>(); }
 		class Scene { public string name; public List<Entry> entries = new List<Entry>(); public Dictionary<string, string[]> settings = new Dictionary<string, string[]>(); }
 		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public string method; public Coroutine handle = new Coroutine(); public object wait; public float until; public int frame; }
 		class Timer { public MonoBehaviour owner; public string method; public float due, repeat; }
@@ -68,10 +68,11 @@ namespace UnityEngine
 				}
 				current = new Scene { name = line.Substring(0, colon).Trim() };
 				sceneList.Add(current);
-				foreach (string word in words)
+				foreach (string entry in words)
 				{
+					string word = entry.TrimStart('-');
 					int eq = word.IndexOf('=');
-					Entry e = new Entry { name = eq < 0 ? word : word.Substring(0, eq) };
+					Entry e = new Entry { name = eq < 0 ? word : word.Substring(0, eq), hidden = word != entry };
 					foreach (string s in (eq < 0 ? word.Substring(word.LastIndexOf('/') + 1) : word.Substring(eq + 1)).Split('+'))
 					{
 						Type t = FindType(s);
@@ -321,7 +322,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		static void Fail(Exception e)
+		internal static void Fail(Exception e)
 		{
 			string[] stack = (e.StackTrace ?? "").Split('\n');
 			Print(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", stack.Take(4)));
@@ -478,6 +479,7 @@ namespace UnityEngine
 					if (parent == null) { sceneOf[go] = s.name; builtBy[go] = b; }
 					b.entries.Add(go);
 				}
+				if (e.hidden) go.SetActive(false);
 				foreach (Type t in e.scripts) scripts.Add(go.AddComponentInternal(t, false));
 			}
 			List<GameObject> roots = b.entries.Where(o => o.transform.parent == null).ToList();

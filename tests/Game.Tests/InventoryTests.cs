@@ -30,6 +30,10 @@ public class InventoryTests
 			Assert.Equal("2", play.Label("inventoryCard_0/card_1/tx_sum"));
 			Assert.Equal("Default", play.Label("board_1/txTimer"));
 			Assert.Equal("23 h 59 m", play.Label("board_2/txTimer"));
+			// a held press shows the card's info
+			play.Do("press card_1");
+			play.Do("wait 0.5");
+			Assert.Equal("Mix item bonus +1S", play.Label("txInfoCard"));
 			play.Do("click card_0");
 			Assert.True(play.Until(() => PopUpJokerSaid.instance != null));
 			play.Wait(0.5f);

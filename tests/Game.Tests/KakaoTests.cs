@@ -39,6 +39,8 @@ public class KakaoTests
 				Assert.True(StartsAgainInMainMenu(play));
 				Assert.DoesNotContain("1", Player.log);
 				play.Wait(1);
+				Assert.False(play.Active("kakaoBanner/btnInstall") || play.Active("kakaoBanner/bannerMsg") || play.Active("kakaoBanner/rwdMsg"));
+				Assert.False(play.Active("kakaoPopup/btnInstall") || play.Active("kakaoPopup/popupMsg") || play.Active("kakaoPopup/rewardMsg"));
 				Assert.Equal("500", play.Label("sp_plusCrystal/txCount"));
 				Assert.Equal(500, user.Data["crystalBanana"]);
 			}
@@ -58,12 +60,13 @@ public class KakaoTests
 			play.Do("click kakaoPopup/btnClose");
 			Assert.False(play.Active("kakaoPopup/popupMsg") || play.Active("kakaoPopup/btnInstall"));
 			Assert.True(StartsAgainInMainMenu(play));
-			// the banner offers again; the popup's offer, which hides rewardMsg, waits
-			Assert.False(play.Active("kakaoBanner/rwdMsg"));
-			Assert.True(play.Active("kakaoPopup/rewardMsg"));
+			// the banner offers again; the popup, closed today, waits
+			play.Wait(0.5f);
+			Assert.True(play.Active("kakaoBanner/btnInstall"));
+			Assert.False(play.Active("kakaoPopup/popupMsg") || play.Active("kakaoPopup/btnInstall") || play.Active("kakaoPopup/blackBg"));
 			PlayerPrefs.SetString("popup", DateTime.Now.AddDays(-3).ToBinary().ToString());
 			Refocus(play);
-			Assert.False(play.Active("kakaoPopup/rewardMsg"));
+			Assert.True(play.Active("kakaoPopup/popupMsg") && play.Active("kakaoPopup/btnInstall"));
 		}
 	}
 }
