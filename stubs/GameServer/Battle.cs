@@ -490,7 +490,7 @@ namespace GameServer
 					u.AddCard(card, 1);
 				}
 				u.Data["winStreak"]++;
-				u.Data["nWinRandom"]++;
+				u.Data[u.FriendMatch ? "nWinFriend" : "nWinRandom"]++;
 			}
 			else u.Data["winStreak"] = 0;
 			if (place < 3) u.Data[new[] { "n1st", "n2nd", "n3rd" }[place]]++;

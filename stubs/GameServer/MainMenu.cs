@@ -1,9 +1,11 @@
 // The game server stand-in: what the main menu loads (PROTOCOL.md §4, with 54 of §13, 55 of §14, 605 of §12 and 627
 // of §15). The leaderboard (530) lists every user; 550 lists the asking player and the users whose Facebook ids it
-// sends. Nobody has a team yet, so the team lists are empty.
+// sends. The team lists hold the pairs of State.Teams (TeamBattle.cs): 530 each pair's best of this week (648 = 1, when
+// it played this week) and of all time (648 = 0), 550 this week's of the player's and its friends' pairs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -23,7 +25,7 @@ namespace GameServer
 			r.PutUtfStringArray("552", all.Select(u => u.LoginId).ToArray());
 			r.PutBoolArray("570", all.Select(u => u.IsGuest).ToArray());
 			r.PutBoolArray("554", all.Select(u => u.Session != null).ToArray());
-			r.PutUtfStringArray("559", all.Select(u => u.Status).ToArray());
+			r.PutUtfStringArray("559", all.Select(u => Regex.Escape(u.Status)).ToArray());
 			r.PutLongArray("620", Longs(all, u => u.RankLeague));
 			r.PutLongArray("621", Longs(all, u => u.RankStatus));
 			foreach (string[] k in new[] {
@@ -38,10 +40,17 @@ namespace GameServer
 			r.PutIntArray("533", me.BananaSent.Keys.ToArray());
 			r.PutIntArray("546", me.BananaSent.Values.ToArray());
 			r.PutIntArray("650", me.BananaRequests.ToArray());
-			r.PutLongArray("641", new long[0]);
-			r.PutLongArray("662", new long[0]);
-			foreach (string k in new[] { "642", "643", "648", "649" }) r.PutIntArray(k, new int[0]);
-			foreach (string k in new[] { "644", "645", "646", "647" }) r.PutUtfStringArray(k, new string[0]);
+			List<Team> week = s.Server.State.Teams.Where(t => t.Week > 0).ToList(), teams = week.Concat(s.Server.State.Teams).ToList();
+			r.PutLongArray("641", teams.Select(t => (long)t.Id).ToArray());
+			for (int i = 0; i < 2; i++)
+			{
+				r.PutIntArray((642 + i).ToString(), teams.Select(t => t.Users[i].Id).ToArray());
+				r.PutUtfStringArray((644 + i).ToString(), teams.Select(t => t.Users[i].Name).ToArray());
+				r.PutUtfStringArray((646 + i).ToString(), teams.Select(t => t.Users[i].LoginId).ToArray());
+			}
+			r.PutIntArray("648", teams.Select((t, i) => i < week.Count ? 1 : 0).ToArray());
+			r.PutIntArray("649", teams.Select((t, i) => (int)(i < week.Count ? t.Week : t.Score)).ToArray());
+			r.PutLongArray("662", teams.Select((t, i) => i < week.Count ? t.WeekSubmit : t.Submit).ToArray());
 			r.PutIntArray("482", me.Invites.Select(i => i.From).ToArray());
 			r.PutUtfStringArray("type", me.Invites.Select(i => i.Type).ToArray());
 			r.PutUtfStringArray("room", me.Invites.Select(i => i.Room).ToArray());
@@ -96,8 +105,9 @@ namespace GameServer
 			r.PutLongArray("535", Longs(friends, u => u.Data["scoreCurrent"]));
 			r.PutLongArray("537", Longs(friends, u => u.Data["infiniteCurrent"]));
 			r.PutLongArray("539", Longs(friends, u => u.Data["classicCurrent"]));
-			r.PutLongArray("641", new long[0]);
-			r.PutIntArray("649", new int[0]);
+			List<Team> teams = TeamBattle.OfFriends(s.Server.State, me).Where(t => t.Week > 0).ToList();
+			r.PutLongArray("641", teams.Select(t => (long)t.Id).ToArray());
+			r.PutIntArray("649", teams.Select(t => (int)t.Week).ToArray());
 			r.PutInt("553", me.Friends.Count);
 			s.Send("2", "550", r);
 		}

@@ -32,6 +32,8 @@ namespace GameServer
 		public User Host;
 		// false while the host of a quick room waits alone and unseen
 		public bool Announced;
+		// made by a quick battle, or took a player in from one: its wins are random matches, else friend matches
+		public bool Random;
 		public Fight Fight;
 		public Timer Watch;
 
@@ -57,7 +59,7 @@ namespace GameServer
 		public static Room Open(Session s, string kind, string reply, int seats, bool quick)
 		{
 			State st = s.Server.State;
-			Room r = new Room { Id = st.Rooms.Select(x => x.Id).DefaultIfEmpty().Max() + 1, Kind = kind, Reply = reply, Seats = new Member[seats], Open = new bool[seats], Host = s.User, Announced = !quick };
+			Room r = new Room { Id = st.Rooms.Select(x => x.Id).DefaultIfEmpty().Max() + 1, Kind = kind, Reply = reply, Seats = new Member[seats], Open = new bool[seats], Host = s.User, Announced = !quick, Random = quick };
 			r.Seats[0] = new Member { User = s.User, Session = s };
 			for (int i = 1; i < seats; i++) r.Open[i] = quick;
 			st.Rooms.Add(r);
@@ -211,7 +213,11 @@ namespace GameServer
 			Leave(st, s.User);
 			Room r = st.Rooms.FirstOrDefault(x => x.Kind == kind && x.Host != null && x.Fight == null && !x.Members.Any(m => m.InGame) && OpenSeat(x) > 0);
 			if (r == null) Open(s, kind, kind == "solo" ? "16" : "80", kind == "solo" ? 3 : 6, true);
-			else Join(r, s, OpenSeat(r));
+			else
+			{
+				r.Random = true;
+				Join(r, s, OpenSeat(r));
+			}
 		}
 
 		[Handles("1", "27")]
@@ -318,6 +324,7 @@ namespace GameServer
 			if (waiting == null) return;
 			Session other = waiting.Seats[0].Session;
 			Close(st, waiting);
+			r.Random = true;
 			Join(r, other, seat);
 		}
 
@@ -359,6 +366,7 @@ namespace GameServer
 				u.Data["banana"]--;
 				m.Ready = false;
 				m.InGame = true;
+				u.FriendMatch = !r.Random;
 				if (r.Kind == "team")
 				{
 					r.Send(m, "64", TeamBattle.Ranking(st, u));

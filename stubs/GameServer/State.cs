@@ -72,6 +72,8 @@ namespace GameServer
 		// battles won on the day WinDay (days since epoch), for the score and coin cards' "n-th win of the day"
 		public int WinsToday;
 		public long WinDay;
+		// the battle the user plays is a friend match (Room.Random), whose win counts nWinFriend, not nWinRandom
+		public bool FriendMatch;
 		// the KakaoTalk install reward: recorded as redeemed (mainangkot2.php), its crystal bananas paid (crystal.php)
 		public bool KakaoRedeemed, KakaoPaid;
 		// the Facebook ids of the friends this user invited to the game (PROTOCOL.md §19)

@@ -6,7 +6,8 @@
 // first (one left alone takes every number). The pair shares its cards, each partner's first slot (side 0's first),
 // each fired once for the pair (358 tells the partner); a Forward item box taken out of turn goes to the partner in
 // turn (MagicForward). A partner who leaves is told to the other (pairLeave); the last pair in wins (forceWin). The
-// result ranks the pairs; a pair keeps its best score for the friends' team ranking sent when a battle starts.
+// result ranks the pairs; a pair keeps its best score for the friends' team ranking sent when a battle starts, and its
+// best of the week for the team leaderboards (MainMenu.cs) and the week's team board (Tournament.cs).
 using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Entities.Data;
@@ -15,8 +16,10 @@ namespace GameServer
 {
 	public class Team
 	{
+		public int Id;
 		public User[] Users;
-		public long Score, Submit;
+		// the best score of all time and of this week (0: not played this week), and when each was set
+		public long Score, Submit, Week, WeekSubmit;
 	}
 
 	public static class TeamBattle
@@ -31,10 +34,16 @@ namespace GameServer
 			return Enumerable.Range(0, 3).Count(i => r.Seats[2 * i] != null && r.Seats[2 * i + 1] != null);
 		}
 
+		// the pairs of u and of its friends
+		public static IEnumerable<Team> OfFriends(State st, User u)
+		{
+			return st.Teams.Where(t => t.Users.Any(x => x == u || u.Friends.Contains(x.Id)));
+		}
+
 		// the pairs of u and of its friends, best first
 		public static SFSObject Ranking(State st, User u)
 		{
-			List<Team> rank = st.Teams.Where(t => t.Users.Any(x => x == u || u.Friends.Contains(x.Id))).OrderByDescending(t => t.Score).ToList();
+			List<Team> rank = OfFriends(st, u).OrderByDescending(t => t.Score).ToList();
 			SFSObject o = new SFSObject();
 			o.PutInt("totalFriend", rank.Count);
 			for (int i = 0; i < 2; i++)
@@ -123,7 +132,12 @@ namespace GameServer
 		static void Score(State st, User a, User b, int score)
 		{
 			Team t = st.Teams.FirstOrDefault(x => x.Users.Contains(a) && x.Users.Contains(b));
-			if (t == null) st.Teams.Add(t = new Team { Users = new[] { a, b } });
+			if (t == null) st.Teams.Add(t = new Team { Id = st.Teams.Count + 1, Users = new[] { a, b } });
+			if (score >= t.Week)
+			{
+				t.Week = score;
+				t.WeekSubmit = State.Now;
+			}
 			if (score < t.Score) return;
 			t.Score = score;
 			t.Submit = State.Now;

@@ -1,8 +1,9 @@
 // The game server stand-in: the weekly tournament (PROTOCOL.md §17, "VTR" of §13) and the divisions (§18). A week's
 // boards rank the users' current scores: battle (scoreCurrent) and infinite (infiniteCurrent) highest first, classic
-// (classicCurrent, ms) lowest first, ties to the earlier submit; 0 is not played. When a week ends, the world's and
-// each user's friends' top three are kept, the top three of each board win a prize (a friends' board only when more
-// than one played), the top three battle players of each division go up a league, and the current scores restart.
+// (classicCurrent, ms) lowest first, ties to the earlier submit; 0 is not played. The team board ranks the pairs by
+// their best of the week (Team.Week, TeamBattle.cs). When a week ends, the world's and each user's friends' top three
+// are kept, the top three of each board win a prize (a friends' board only when more than one played; a pair's prize
+// goes to each partner), the top three battle players of each division go up a league, and the current scores restart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,11 +12,12 @@ using Sfs2X.Entities.Data;
 namespace GameServer
 {
 	// the world's top three of the week that ended last, per mode (battle, classic, infinite): ids and scores, 0 when
-	// fewer played; Number is the week being played now
+	// fewer played; its top three pairs (Teams): first partners, second partners, scores; Number is the week played now
 	public class WeekResult
 	{
 		public long Number = State.Week(State.Now);
 		public int[][] Ids = { new int[3], new int[3], new int[3] }, Scores = { new int[3], new int[3], new int[3] };
+		public int[][] Teams = { new int[3], new int[3], new int[3] };
 	}
 
 	public static class Tournament
@@ -34,6 +36,11 @@ namespace GameServer
 			return ranked.ThenBy(u => u.Submit(key)).ThenBy(u => u.Id).ToList();
 		}
 
+		static List<Team> Pairs(IEnumerable<Team> teams)
+		{
+			return teams.Where(t => t.Week > 0).OrderByDescending(t => t.Week).ThenBy(t => t.WeekSubmit).ThenBy(t => t.Id).ToList();
+		}
+
 		static List<User> WithFriends(State state, User u)
 		{
 			return state.Users.Where(f => f == u || u.Friends.Contains(f.Id)).ToList();
@@ -48,7 +55,7 @@ namespace GameServer
 		public static void Close(State state)
 		{
 			state.LastWeek.Number = State.Week(State.Now);
-			if (!state.Users.Any(u => Keys.Any(k => u.Data[k] > 0))) return;
+			if (!state.Users.Any(u => Keys.Any(k => u.Data[k] > 0)) && !state.Teams.Any(t => t.Week > 0)) return;
 			for (int m = 0; m < Modes.Length; m++)
 			{
 				List<User> world = Board(state.Users, m);
@@ -70,6 +77,28 @@ namespace GameServer
 					u.Data["hasFriend" + Modes[m] + "Prize"] = friends.Count > 1 && f >= 0 && f < 3 ? 1 : 0;
 				}
 			}
+			List<Team> pairs = Pairs(state.Teams);
+			for (int i = 0; i < 3; i++)
+			{
+				Team t = pairs.ElementAtOrDefault(i);
+				state.LastWeek.Teams[0][i] = t == null ? 0 : t.Users[0].Id;
+				state.LastWeek.Teams[1][i] = t == null ? 0 : t.Users[1].Id;
+				state.LastWeek.Teams[2][i] = t == null ? 0 : (int)t.Week;
+			}
+			foreach (User u in state.Users)
+			{
+				List<Team> friends = Pairs(TeamBattle.OfFriends(state, u));
+				for (int i = 0; i < 3; i++)
+				{
+					Team t = friends.ElementAtOrDefault(i);
+					u.Data["friendTeam" + (i + 1) + "1"] = t == null ? 0 : t.Users[0].Id;
+					u.Data["friendTeam" + (i + 1) + "2"] = t == null ? 0 : t.Users[1].Id;
+					u.Data["valueTeam" + (i + 1)] = t == null ? 0 : t.Week;
+				}
+				u.Data["hasWorldTeamPrize"] = pairs.Take(3).Any(t => t.Users.Contains(u)) ? 1 : 0;
+				u.Data["hasFriendTeamPrize"] = friends.Count > 1 && friends.Take(3).Any(t => t.Users.Contains(u)) ? 1 : 0;
+			}
+			foreach (Team t in state.Teams) t.Week = 0;
 			foreach (IGrouping<long, User> division in state.Users.GroupBy(u => u.Data["league"]).ToList())
 			{
 				List<User> ranked = Board(division, 0);
@@ -104,7 +133,7 @@ namespace GameServer
 			r.PutIntArray("46", w.Scores[1]);
 			r.PutIntArray("47", w.Scores[2]);
 			r.PutIntArray("48", w.Scores[0]);
-			foreach (string k in new[] { "651", "652", "653" }) r.PutIntArray(k, new int[3]);
+			for (int i = 0; i < 3; i++) r.PutIntArray((651 + i).ToString(), w.Teams[i]);
 			s.Send("2", "42", r);
 		}
 
@@ -114,19 +143,27 @@ namespace GameServer
 			s.User.Data["viewTournamentResult"] = 1;
 		}
 
+		// whether u holds place i of the week that ended on the world's board (or its friends') of mode m, or of the
+		// pairs (m = 3)
+		static bool Holds(WeekResult w, User u, int m, bool world, int i)
+		{
+			if (m < 3) return (world ? w.Ids[m][i] : u.Data["friend" + Modes[m] + (i + 1)]) == u.Id;
+			string k = "friendTeam" + (i + 1);
+			return world ? w.Teams[0][i] == u.Id || w.Teams[1][i] == u.Id : u.Data[k + "1"] == u.Id || u.Data[k + "2"] == u.Id;
+		}
+
 		// "617" names the prize flag, has(World|Friend)(Battle|Classic|Infinite|Team)Prize; the prize is the
-		// flag's rank on its board
+		// flag's rank on its board (the first a user holds)
 		[Handles("1", "616")]
 		static void ClaimPrize(Session s, ISFSObject p)
 		{
 			User u = s.User;
 			string flag = p.GetUtfString("617");
 			long prize = 0;
-			int m = Array.FindIndex(Modes, x => flag == "hasWorld" + x + "Prize" || flag == "hasFriend" + x + "Prize");
+			int m = Array.FindIndex(Modes.Concat(new[] { "Team" }).ToArray(), x => flag == "hasWorld" + x + "Prize" || flag == "hasFriend" + x + "Prize");
 			if (m >= 0 && u.Data[flag] >= 1)
 			{
-				int rank = flag.StartsWith("hasWorld") ? Array.IndexOf(s.Server.State.LastWeek.Ids[m], u.Id)
-					: Enumerable.Range(0, 3).FirstOrDefault(i => u.Data["friend" + Modes[m] + (i + 1)] == u.Id, -1);
+				int rank = Enumerable.Range(0, 3).FirstOrDefault(i => Holds(s.Server.State.LastWeek, u, m, flag.StartsWith("hasWorld"), i), -1);
 				prize = rank < 0 ? 0 : flag.StartsWith("hasWorld") ? WorldPrizes[rank] : FriendPrizes[rank];
 				u.Data[flag] = 0;
 				u.Data["crystalBanana"] += prize;

@@ -209,4 +209,41 @@ public class MissionTests
 			Assert.Equal(due, me.Data["bananaTimer"]);
 		}
 	}
+
+	// a win in a room made by create, the other player seated by invitation, is a friend match
+	[Fact]
+	public void AWinInAnInvitedRoomRaisesTheFriendMatchMission()
+	{
+		using (Play play = new Play())
+		{
+			User me = BattleTests.ToMainMenu(play);
+			play.Do("click bt_play");
+			play.Wait(0.5f);
+			play.Do("click bt_play");
+			play.Wait(0.5f);
+			play.Do("click btnCreate");
+			Assert.True(BattleTests.RealTimeUntil(() => RoomCreatorUI.instance != null && LoadingUI.instance == null));
+			using (BattleTests.Rival friend = new BattleTests.Rival(play))
+			{
+				friend.Send("1", "25", "4", me.LoginId, "room", play.server.State.Rooms.Single().Id.ToString());
+				friend.Send("15", "63");
+				Assert.True(BattleTests.RealTimeUntil(() => RoomCreatorUI.instance.userReady[1].activeSelf));
+				play.Do("click btnStart");
+				friend.IntoBattle();
+				Assert.True(BattleTests.RealTimeUntil(() => GameBattleManager.instance != null && GameBattleManager.instance.isGameStart));
+				for (int n = 1, p; n <= 50; n++)
+					play.Do("click " + ((p = GameBattleManager.instance.numbers.findPosition(n)) / 5 + 1) + (p % 5 + 1));
+				friend.Got("12", "306");
+				friend.Send("11", "306");
+				Assert.True(BattleTests.RealTimeUntil(() => Application.loadedLevelName == "ResultBattleWinner"));
+			}
+			me.ShowTutorial = false;
+			play.Restart();
+			Assert.True(play.Until(() => mainMenu.instance != null));
+			play.Wait(2);
+			play.Do("click bt_mission");
+			Assert.True(play.Until(() => play.Label("txBar_FriendMatch") == "1 / 1"));
+			Assert.Equal("0 / 1", play.Label("txBar_RandomMatch"));
+		}
+	}
 }

@@ -79,7 +79,7 @@ public class ProfileTests
 			Set(kiki, "scoreCurrent=90 classicBest=45000 classicWorst=50000 infiniteBest=30 infiniteWorst=20 n1st=4 n2nd=1 slotCard1=13");
 			kiki.AddCard(13, 2);
 			kiki.AddCard(2, 3);
-			kiki.Status = "On a banana hunt";
+			kiki.Status = @"Yay \o/";
 			play.GuestToMainMenu();
 			Assert.True(play.Until(() => play.Active("01_itemDrag_1")));
 			Assert.Equal("Kiki", play.Label("01_itemDrag_0/txUserName"));
@@ -87,7 +87,7 @@ public class ProfileTests
 			Assert.True(play.Until(() => FriendProfile.instance != null));
 			play.Wait(1);
 			Assert.Equal("Kiki", play.Label("txUserName"));
-			Assert.Equal("On a banana hunt", play.Label("txStatus"));
+			Assert.Equal(@"Yay \o/", play.Label("txStatus"));
 			Assert.Equal("45s 00ms\n50s 00ms", play.Label("txClassicRecord"));
 			Assert.Equal("20\n30\n25", play.Label("txInfiniteRecord"));
 			Assert.Equal("5\n4\n1\n0\n2,500", play.Label("txBattleRecord"));
@@ -111,14 +111,30 @@ public class ProfileTests
 			GameServer.User me = play.server.State.Users.Single();
 			Assert.True(play.Until(() => play.Active("01_itemDrag_0")));
 			play.Do("click 01_itemDrag_0/boxBanana");
-			play.Do("type inputStatus Gone fishing");
+			// the input keeps the first 15 characters of 23
+			play.Do("type inputStatus Gone fishing in the sea");
 			play.Wait(0.5f);
-			Assert.Equal("Gone fishing", play.Label("01_itemDrag_0/txStatus"));
-			Assert.Equal("Gone fishing", me.Status);
+			Assert.Equal("Gone fishing in", play.Label("01_itemDrag_0/txStatus"));
+			Assert.Equal("Gone fishing in", me.Status);
 			me.ShowTutorial = false;
 			play.Restart();
 			Assert.True(play.Until(() => play.Active("01_itemDrag_0")));
-			Assert.Equal("Gone fishing", play.Label("01_itemDrag_0/txStatus"));
+			Assert.Equal("Gone fishing in", play.Label("01_itemDrag_0/txStatus"));
+		}
+	}
+
+	// the game reads a status through Regex.Unescape: the one it typed throws there, until the server's copy comes back
+	[Fact]
+	public void AStatusWithABackslashShowsAsTypedOnEveryBoard()
+	{
+		using (Play play = new Play())
+		{
+			play.GuestToMainMenu();
+			Assert.True(play.Until(() => play.Active("08_itemDrag_0")));
+			play.Do("click 01_itemDrag_0/boxBanana");
+			play.Do(@"type inputStatus Yay \o/");
+			Assert.True(play.Until(() => play.Label("08_itemDrag_0/txStatus") == @"Yay \o/"));
+			Assert.Equal(@"Yay \o/", play.server.State.Users.Single().Status);
 		}
 	}
 

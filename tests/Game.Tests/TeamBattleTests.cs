@@ -296,4 +296,34 @@ public class TeamBattleTests
 			}
 		}
 	}
+
+	// both pairs of a team battle, with their scores, on the main menu's team boards of the week and of all time
+	[Fact]
+	public void AfterATeamBattleTheTeamBoardsListBothPairsWithTheirScores()
+	{
+		using (Play play = new Play())
+		{
+			GameServer.User me = BattleTests.ToMainMenu(play);
+			BattleTests.Rival[] rivals = IntoTeamBattle(play, 0);
+			for (int from = 1; from < 41; from += 20)
+			{
+				Tap(play, from, from + 9);
+				for (int i = 0; i < 10; i++) rivals[0].Send("271", "320", "322", 0, "323", 0);
+				Assert.True(BattleTests.RealTimeUntil(() => Battle.numbers.waitNumber == from + 20));
+			}
+			Tap(play, 41, 50);
+			foreach (BattleTests.Rival r in rivals.Skip(1))
+			{
+				r.Got(" 272", "306");
+				r.Send("271", "306");
+			}
+			Assert.True(BattleTests.RealTimeUntil(() => Application.loadedLevelName == "ResultTeamBattleWinner"));
+			me.ShowTutorial = false;
+			play.Restart();
+			Assert.True(play.Until(() => play.Active("11_itemDrag_1")));
+			foreach (string board in new[] { "10", "11" })
+				Assert.Equal(new[] { "Guest1", "Guest2", "800", "Guest3", "Guest4", "100" }, new[] { "0/txUserName0", "0/txUserName1", "0/txScore",
+					"1/txUserName0", "1/txUserName1", "1/txScore" }.Select(k => play.Label(board + "_itemDrag_" + k)));
+		}
+	}
 }

@@ -71,6 +71,27 @@ public class TournamentTests
 		}
 	}
 
+	// the week's best pair: on the result's team board, and each partner is paid the pair's prize
+	[Fact]
+	public void TheWeeksBestPairIsOnTheTeamBoardAndClaimsItsPrize()
+	{
+		using (Play play = new Play())
+		{
+			User me = ProfileTests.FacebookUser(play);
+			User ace = Scored(play.server.State, "Ace", "league=1");
+			play.server.State.Teams.Add(new Team { Id = 1, Users = new[] { ace, me }, Week = 700 });
+			Tournament.Close(play.server.State);
+			ProfileTests.FacebookToMainMenu(play);
+			Assert.Equal(new[] { "30", "st" }, new[] { "txReward", "txRank" }.Select(play.Label));
+			play.Do("click btOK");
+			play.Wait(0.5f);
+			Assert.Equal(30, me.Data["crystalBanana"]);
+			Assert.DoesNotContain("winningTournament", Player.Scenes());
+			play.Do("click btTeam");
+			Assert.Equal(new[] { "Ace", "Test User", "700" }, new[] { "txNameUser0", "txNameUser1", "txScore" }.Select(k => play.Label("contentTournamentTeam0/" + k)));
+		}
+	}
+
 	// Battle and infinite rank highest first, classic (ms) lowest first; 0 is not played. A friends' board pays only
 	// when more than one played; each division's top three of the battle board go up a league, but not past the top.
 	[Fact]
