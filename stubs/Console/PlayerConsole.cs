@@ -65,7 +65,7 @@ namespace UnityEngine
 			case "type":
 				string[] t = rest.Split(new[] { ' ' }, 2);
 				GameObject field = Touchable(t[0]);
-				if (field != null) Type(field.GetComponent<UIInput>(), t.Length > 1 ? t[1] : "");
+				if (field != null) field.SendMessage("OnInput", t.Length > 1 ? t[1] : "");
 				break;
 			case "drag":
 				string[] d = rest.Split(' ');
@@ -109,14 +109,6 @@ namespace UnityEngine
 			go.SendMessage("OnPress", true);
 			go.SendMessage("OnPress", false);
 			go.SendMessage("OnClick");
-		}
-
-		static void Type(UIInput input, string text)
-		{
-			// the device's keyboard keeps the first maxChars, as NGUI cuts it; a handler's exception is logged
-			input.text = input.maxChars > 0 && text.Length > input.maxChars ? text.Substring(0, input.maxChars) : text;
-			try { if (input.onSubmit != null) input.onSubmit(input.text); }
-			catch (Exception e) { Player.Fail(e); }
 		}
 
 		static void Drag(GameObject from, GameObject to)

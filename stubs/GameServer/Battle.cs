@@ -247,8 +247,11 @@ namespace GameServer
 		static void Moved(State st, Fight f, Fighter me)
 		{
 			me.Top = Math.Max(me.Top, me.Next);
-			if (me.Partner != null) me.Partner.Next = me.Next;
-			if (me.Partner != null) me.Partner.Top = me.Top;
+			if (me.Partner != null)
+			{
+				me.Partner.Next = me.Next;
+				me.Partner.Top = me.Top;
+			}
 			List<Fighter> racing = f.In.OrderByDescending(x => x.Next).ToList();
 			if (racing.Count > 1 && racing[0] != f.Leader && racing[0].Next > racing[1].Next)
 			{

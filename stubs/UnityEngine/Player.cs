@@ -322,7 +322,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Fail(Exception e)
+		static void Fail(Exception e)
 		{
 			string[] stack = (e.StackTrace ?? "").Split('\n');
 			Print(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", stack.Take(4)));

@@ -81,7 +81,7 @@ public class BattleTests
 	}
 
 	// From the main menu to the battle popup and its quick or create button; true once the room shows.
-	static bool ToRoom(Play play, string button)
+	internal static bool ToRoom(Play play, string button)
 	{
 		play.Do("click bt_play");
 		play.Wait(0.5f);
@@ -91,13 +91,13 @@ public class BattleTests
 		return RealTimeUntil(() => RoomCreatorUI.instance != null && LoadingUI.instance == null);
 	}
 
-	static bool Started(Play play)
+	internal static bool Started(Play play)
 	{
 		return RealTimeUntil(() => GameBattleManager.instance != null && GameBattleManager.instance.isGameStart);
 	}
 
 	// Taps numbers from..to on their tiles; the cells tapped.
-	static List<string> Tap(Play play, int from, int to)
+	internal static List<string> Tap(Play play, int from, int to)
 	{
 		List<string> cells = new List<string>();
 		for (int n = from; n <= to; n++)

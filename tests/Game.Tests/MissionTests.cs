@@ -217,12 +217,7 @@ public class MissionTests
 		using (Play play = new Play())
 		{
 			User me = BattleTests.ToMainMenu(play);
-			play.Do("click bt_play");
-			play.Wait(0.5f);
-			play.Do("click bt_play");
-			play.Wait(0.5f);
-			play.Do("click btnCreate");
-			Assert.True(BattleTests.RealTimeUntil(() => RoomCreatorUI.instance != null && LoadingUI.instance == null));
+			Assert.True(BattleTests.ToRoom(play, "btnCreate"));
 			using (BattleTests.Rival friend = new BattleTests.Rival(play))
 			{
 				friend.Send("1", "25", "4", me.LoginId, "room", play.server.State.Rooms.Single().Id.ToString());
@@ -230,9 +225,8 @@ public class MissionTests
 				Assert.True(BattleTests.RealTimeUntil(() => RoomCreatorUI.instance.userReady[1].activeSelf));
 				play.Do("click btnStart");
 				friend.IntoBattle();
-				Assert.True(BattleTests.RealTimeUntil(() => GameBattleManager.instance != null && GameBattleManager.instance.isGameStart));
-				for (int n = 1, p; n <= 50; n++)
-					play.Do("click " + ((p = GameBattleManager.instance.numbers.findPosition(n)) / 5 + 1) + (p % 5 + 1));
+				Assert.True(BattleTests.Started(play));
+				BattleTests.Tap(play, 1, 50);
 				friend.Got("12", "306");
 				friend.Send("11", "306");
 				Assert.True(BattleTests.RealTimeUntil(() => Application.loadedLevelName == "ResultBattleWinner"));
