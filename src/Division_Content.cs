@@ -58,7 +58,7 @@ public class division_content : MonoBehaviour {
 				spPhoto.material=new Material(facebookHelper.instance.UnlitAlphaColor);
 				spPhoto.mainTexture=facebookHelper.instance.defaultTexture;
 			}
-		}else if(fbID.Contains(string.Empty)){
+		}else if(!string.IsNullOrEmpty(fbID)){
 			int idnya=facebookHelper.instance.AddFBIDToQueue(fbID);
 			if(idnya>=0){
 				spPhoto.mainTexture=null;
