@@ -119,8 +119,22 @@ public class DuetCreateRoomUI : MonoBehaviour {
 		// Full resync: clears every table before AddUsers, because AddUsers uses Dictionary.Add,
 		// which throws on a duplicate userId.
 		totalPlayers = 0;
-		for(int i=0; i<6; i++)
+		for(int i=0; i<6; i++) {
+			if(posIds[i] != 0) {
+				if(roomStyle == 1) {
+					userBoard[i].btnClose.SetActive(false);
+					userBoard[i].SetIdle();
+				}
+				else
+					userBoard[i].SetWait();
+			}
 			posIds[i] = 0;
+		}
+		for(int i=0; i<3; i++) {
+			imgHost[i].SetActive(false);
+			imgReady[i].SetActive(false);
+			btnSwap[i].SetActive(false);
+		}
 		userPos.Clear();
 		userData.Clear();
 		userReady.Clear();
