@@ -74,6 +74,7 @@ public class FriendProfile : MonoBehaviour
 		for (int i = LocalData1ToSky.instance.allIDLeaderBoard.Count, q =0; q<i; q++) {
 			if(currentFriendUserID == LocalData1ToSky.instance.allIDLeaderBoard[q]){
 				refToAllIDLeaderboard = q;
+				league = LocalData1ToSky.instance.allLeagueLeaderBoard [q];
 				fbID = LocalData1ToSky.instance.allFBIDLeaderBoard[q];
 				isFriendGuest = LocalData1ToSky.instance.allIsGuestLeaderBoard[q];
 				txUserName.text = ApplyText(LocalData1ToSky.instance.allNameLeaderBoard[q]);
@@ -119,9 +120,6 @@ public class FriendProfile : MonoBehaviour
 	}
 	private void SetValue ()
 	{
-		// The league always comes from the cached leaderboard, which overrides the value the
-		// server sent.
-		league = LocalData1ToSky.instance.allLeagueLeaderBoard [refToAllIDLeaderboard];
 		// The average is the mean of best and worst using integer division, e.g. 7 and 10 give 8.
 		AverageInfinite = (infiniteBest + infiniteWorst) / 2;
 		txInfiniteRecord.text = facebookHelper.instance.FormatNominal (infiniteWorst) + "\n" + facebookHelper.instance.FormatNominal (infiniteBest) + "\n" + facebookHelper.instance.FormatNominal (AverageInfinite);		
