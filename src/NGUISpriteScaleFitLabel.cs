@@ -38,7 +38,7 @@ public class NGUISpriteScaleFitLabel : MonoBehaviour {
 		// past it.
 		float max = label.lineWidth + offset.x * 2;
 
-		if(scale.x > max) {
+		if(label.lineWidth > 0 && scale.x > max) {
 			scale.x = max;
 		}
 
