@@ -3,6 +3,7 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using Sfs2X.Core;
 using Sfs2X.Entities;
+using System.Globalization;
 
 /// <summary>
 /// Reconnects to the server and replays login and data loading as a state machine driven by Update
@@ -18,7 +19,7 @@ public class ReconnectUI : MonoBehaviour {
 	
 	/// <summary>
 	/// Even states send the next request; odd or large states (1, 6, 11, 16, 21, 205) wait for a
-	/// callback that sets the next even state.
+	/// callback that sets the next even state; state 3 waits out the retry delay after a failed login.
 	/// </summary>
 	private int reconnectState;
 	
@@ -54,6 +55,13 @@ public class ReconnectUI : MonoBehaviour {
 				case 0:
 					SmartFoxManager.instance.smartFox.Send(new LoginRequest(LocalData1ToSky.instance.loginId, "1toSky", "1toSky"));
 					reconnectState = 1;
+					break;
+					
+				case 3:
+					if(timeToReconnect >= 15f)
+					{
+						reconnectState = 0;
+					}
 					break;
 					
 				case 200:
@@ -166,8 +174,9 @@ public class ReconnectUI : MonoBehaviour {
 	
 	public void OnLoginFailed()
 	{
-		// Retries with the same credentials straight away with no delay or limit.
-		SmartFoxManager.instance.smartFox.Send(new LoginRequest(LocalData1ToSky.instance.loginId, "1toSky", "1toSky"));
+		// Retries with the same credentials after the reconnect delay.
+		timeToReconnect = 0f;
+		reconnectState = 3;
 	}
 	
 	public void RestartReconnect()
@@ -181,8 +190,8 @@ public class ReconnectUI : MonoBehaviour {
 	{
 		// Versions are compared as floats, so a version string needs exactly one dot; "1.10"
 		// compares lower than "1.9".
-		float newGameVersion = float.Parse(version);
-		float currGameVersion = float.Parse(LocalData1ToSky.instance.gameVersion);
+		float newGameVersion = float.Parse(version, CultureInfo.InvariantCulture);
+		float currGameVersion = float.Parse(LocalData1ToSky.instance.gameVersion, CultureInfo.InvariantCulture);
 		
 		if(currGameVersion >= newGameVersion) {
 			reconnectState = 5;
