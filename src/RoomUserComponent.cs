@@ -122,29 +122,33 @@ public class RoomUserComponent:MonoBehaviour {
 		if(league == 0){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_novice";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
-			// Novice hides the border, but no other league turns it back on, so a seat reused
-			// after a novice keeps it hidden.
+			// Novice hides the border; leagues 1 to 5 turn it back on.
 			border.gameObject.SetActive(false);
 		}else if(league == 1){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_bronze";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
 			border.spriteName = "img_borderBronze";
+			border.gameObject.SetActive(true);
 		}else if(league == 2){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_silver";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
 			border.spriteName = "img_borderSilver";
+			border.gameObject.SetActive(true);
 		}else if(league == 3){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_gold";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
 			border.spriteName = "img_borderGold";
+			border.gameObject.SetActive(true);
 		}else if(league == 4){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_diamond";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
 			border.spriteName = "img_borderDiamond";
+			border.gameObject.SetActive(true);
 		}else if(league == 5){
 			emblem.GetComponent<UISprite>().spriteName = "emblem_titanium";
 			emblem.GetComponent<UISprite>().MakePixelPerfect();
 			border.spriteName = "img_borderTitanium";
+			border.gameObject.SetActive(true);
 		}
 		
 		// GetChild(0) throws when the slot has no child, so each card holder must always keep one
