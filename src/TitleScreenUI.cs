@@ -338,8 +338,8 @@ public class TitleScreenUI : MonoBehaviour {
 	{
 		// The versions are compared as floats, so "1.10" is lower than "1.9"; float.Parse throws
 		// on text that is not numeric.
-		float srvVer = float.Parse(version);
-		float appVer = float.Parse(LocalData1ToSky.instance.gameVersion);
+		float srvVer = float.Parse(version, System.Globalization.CultureInfo.InvariantCulture);
+		float appVer = float.Parse(LocalData1ToSky.instance.gameVersion, System.Globalization.CultureInfo.InvariantCulture);
 		if( appVer >= srvVer ){
 			state = 35;
 		}else{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,26 @@ public class LoginTests
 			Assert.True(play.Logged("OpenURL: https://play.google.com/store/apps/details?id="));
 			Assert.True(Player.quitRequested);
 			Assert.NotEqual("mainMenu", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void ADeviceThatWritesDecimalsWithACommaAsksForTheUpdateToo()
+	{
+		CultureInfo was = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (Play play = new Play())
+			{
+				play.server.GameVersion = "2.0";
+				GuestLogsIn(play);
+				Assert.True(play.Until(() => Player.Scenes().Contains("PopUpOlderVersion")));
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = was;
 		}
 	}
 
