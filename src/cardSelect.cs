@@ -90,7 +90,7 @@ public class cardSelect : MonoBehaviour
         {
             AddToSlotCard((int)LocalData1ToSky.instance.userData["slotCard1"], true);
         }
-        if (LocalData1ToSky.instance.userData["slotCard2"] > 0)
+        if (jumlahSlot > 1 && LocalData1ToSky.instance.userData["slotCard2"] > 0)
         {
             AddToSlotCard((int)LocalData1ToSky.instance.userData["slotCard2"], true);
         }
@@ -198,12 +198,11 @@ public class cardSelect : MonoBehaviour
         if (SelisihTimerSlot > 0L)
         {
             yield return new WaitForSeconds(60f);
+            // Cleared before forSimulasi runs, so forSimulasi can start the next tick while time
+            // remains. Each coroutine runs only one step.
+            hasStartCorotine = false;
             forSimulasi();
         }
-        // Cleared after forSimulasi returns, because forSimulasi still sees the flag as true and
-        // does not start a new tick. Once cleared the ticks stop, so each coroutine runs only one
-        // step.
-        hasStartCorotine = false;
     }
 
     /// <summary>
@@ -283,8 +282,8 @@ public class cardSelect : MonoBehaviour
     // Update Card yang udah ada atau menambahkannya :
     public void AddToSlotCard(int typeMonkeyCard, bool fromStart)
     {
-        // Checked against the slot that would be filled next, which is the current count.
-        bool canAddCard = BoleAddToCardSlot(typeMonkeyCard, goCardAtSlot.Count);
+        // Checked against the slot that would be filled next, or the slot that would be replaced.
+        bool canAddCard = BoleAddToCardSlot(typeMonkeyCard, goCardAtSlot.Count < jumlahSlot ? goCardAtSlot.Count : cardUpdateKe);
         if (goCardAtSlot.Count < jumlahSlot && canAddCard)
         {
             // Collections are indexed from zero, while card ids start at 1.
@@ -439,13 +438,13 @@ public class cardSelect : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares with the card in the slot other than SlotKe. When only one slot is filled, that
-    /// slot is used. A card equal to the other card is refused without the group warning.
+    /// Compares with the card in the slot other than SlotKe. When only one slot is filled and
+    /// SlotKe is 0, there is no other card. A card equal to the other card is refused without the group warning.
     /// </summary>
     bool BoleAddToCardSlot(int typeMonkeyCard, int SlotKe)
     {
         int slotCount = goCardAtSlot.Count;
-        if (slotCount <= 0)
+        if (slotCount <= 0 || (slotCount == 1 && SlotKe == 0))
             return true;
 
         int otherCard;

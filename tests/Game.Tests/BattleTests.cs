@@ -216,6 +216,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void WithOneSlotACardTakesThePlaceOfAnotherOfItsGroup()
+	{
+		using (Play play = new Play())
+		{
+			ToMainMenu(play, 40, 30);
+			Assert.True(ToRoom(play, "btnCreate"));
+			play.Do("click btnCard1");
+			play.Wait(0.1f);
+			play.Do("click card_0");
+			play.Do("click card_1");
+			play.Do("click btConfirm");
+			Assert.True(play.Until(() => LocalData1ToSky.instance.userData["slotCard1"] == 30));
+		}
+	}
+
+	[Fact]
 	public void WhenTheOtherLeavesTheBattleThePlayerLeftWinsAndGoesBackToTheLobby()
 	{
 		using (Play play = new Play())
