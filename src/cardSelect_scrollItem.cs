@@ -139,6 +139,7 @@ public class cardSelect_scrollItem : MonoBehaviour {
 	IEnumerator EnableColliderAgain(){
 		yield return new WaitForEndOfFrame();
 		thisCollider.enabled = true;
+		UIEventListener.Get(gameObject).onClick -= ClikToSlot;
 		UIEventListener.Get(gameObject).onClick += ClikToSlot;
 		iSayClick=string.Empty;
 
@@ -162,7 +163,6 @@ public class cardSelect_scrollItem : MonoBehaviour {
 		if(dragDropStr == "startDrag" && ddc != null){
 			
 			if(ddc.name.Contains("EmptyCard")){
-				ClikToSlot(gameObject);
 				
 				if(cardSelect.instance!=null){
 					iSayClick=string.Empty;
