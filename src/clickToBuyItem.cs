@@ -206,6 +206,10 @@ public class clickToBuyItem : MonoBehaviour
                             break;
                     }
                 }
+                else
+                {
+                    stateBananaTimer = 0;
+                }
             }
         }
     }
