@@ -221,12 +221,15 @@ public class facebookHelper : MonoBehaviour
             }
 
             // Drops the trailing comma left by the loop.
-            finalIDFriendInvite = finalIDFriendInvite.Substring(0, finalIDFriendInvite.Length - 1);
+            if (finalIDFriendInvite.Length > 0)
+            {
+                finalIDFriendInvite = finalIDFriendInvite.Substring(0, finalIDFriendInvite.Length - 1);
 
-            SFSObject temp = new SFSObject();
-            temp.PutUtfString("1", "480");
-            temp.PutUtfString("481", finalIDFriendInvite);
-            SmartFoxManager.instance.smartFox.Send(new Sfs2X.Requests.ExtensionRequest("1", temp));
+                SFSObject temp = new SFSObject();
+                temp.PutUtfString("1", "480");
+                temp.PutUtfString("481", finalIDFriendInvite);
+                SmartFoxManager.instance.smartFox.Send(new Sfs2X.Requests.ExtensionRequest("1", temp));
+            }
 
             hasInvited = false;
         }
@@ -922,7 +925,7 @@ public class facebookHelper : MonoBehaviour
         if (QueueInviteID.Count >= 1 && !udCallCorotine)
         {
             udCallCorotine = true;
-            StartCoroutine(StartCorotineDownloadPicInvite());
+            StartCoroutine("StartCorotineDownloadPicInvite");
         }
         return returnValue;
     }
@@ -977,7 +980,7 @@ public class facebookHelper : MonoBehaviour
 
             if (QueueInviteID.Count > 0)
             {
-                StartCoroutine(StartCorotineDownloadPicInvite());
+                StartCoroutine("StartCorotineDownloadPicInvite");
             }
         }
         else
