@@ -202,10 +202,11 @@ public class inventoryScene : MonoBehaviour {
 			centerBoard = 0;
 		}
 		// Shifts the grid so the chosen board sits near the centre, clamped toward the end; loop
-		// counts every skin, including hidden ones.
+		// counts only the visible boards.
+		loop = scrollItemBoard.Count;
 		if(centerBoard >= 4 && centerBoard <= loop - 4){ //4 = 1/2 per board = 2
 			gridScrollBoard.transform.localPosition = new Vector3(gridScrollBoard.transform.localPosition.x - ((centerBoard -2) * gridScrollBoard.cellWidth), gridScrollBoard.transform.localPosition.y, gridScrollBoard.transform.localPosition.z);
-		}else if(centerBoard > loop - 4){
+		}else if(loop >= 4 && centerBoard > loop - 4){
 			gridScrollBoard.transform.localPosition = new Vector3(gridScrollBoard.transform.localPosition.x - ((loop - 4) * gridScrollBoard.cellWidth), gridScrollBoard.transform.localPosition.y, gridScrollBoard.transform.localPosition.z);
 		}
 		alreadyArrangeSkin = true;
@@ -280,6 +281,8 @@ public class inventoryScene : MonoBehaviour {
 				ChoosenCard[1] = 0;
 			}
 		}
+		if(!monkeyCardID.Contains(ChoosenCard[0])){ ChoosenCard[0] = 0; }
+		if(!monkeyCardID.Contains(ChoosenCard[1])){ ChoosenCard[1] = 0; }
 		
 		StartCoroutine(SetSelectToLeftSide());
 		Resources.UnloadUnusedAssets();
