@@ -93,6 +93,10 @@ public class kakaoBanner : MonoBehaviour {
     }
 
     void Redeem() {
+        if(rewardReceived) {
+            return;
+        }
+        rewardReceived = true;
         WWWForm insertForm = null;
         insertForm = new WWWForm();
         insertForm.AddField("deviceId", LocalData1ToSky.instance.userId);
