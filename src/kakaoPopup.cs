@@ -26,6 +26,7 @@ public class kakaoPopup : MonoBehaviour {
             rewardMsg
         };
 
+        StopCoroutine("GetRewardData");
         StartCoroutine("GetRewardData");
 
         UIEventListener.Get(btnClose).onClick += ClosingPopup;
@@ -141,6 +142,7 @@ public class kakaoPopup : MonoBehaviour {
 
     void OnApplicationFocus(bool focus) {
         if(focus) {
+            StopCoroutine("GetRewardData");
             StartCoroutine("GetRewardData");
         }
     }

@@ -51,6 +51,31 @@ public class KakaoTests
 		}
 	}
 
+	// The reward check runs twice and both answers come before the next frame: the reward comes once.
+	[Theory]
+	[InlineData("kakaoBanner")]
+	[InlineData("kakaoPopup")]
+	public void TwoFocusesBeforeTheCheckAnswersGiveTheRewardOnce(string offer)
+	{
+		using (Play play = new Play())
+		{
+			play.GuestToMainMenu();
+			Environment.SetEnvironmentVariable("ANDROID_APPS", "com.kakao.talk");
+			try
+			{
+				Player.Target(offer).SendMessage("OnApplicationFocus", true);
+				Player.Target(offer).SendMessage("OnApplicationFocus", true);
+				Thread.Sleep(500);
+				play.Wait(1);
+				Assert.Equal(500, LocalData1ToSky.instance.userData["crystalBanana"]);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("ANDROID_APPS", null);
+			}
+		}
+	}
+
 	[Fact]
 	public void AClosedPopupComesBackAfterThreeDays()
 	{
