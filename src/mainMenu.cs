@@ -1535,8 +1535,8 @@ public class mainMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts row i back to rank i at y = -i*cellHeight and restores the markers. This uses the last
-	/// marker in each list, not the one belonging to this panel.
+	/// Puts row i back to rank i at y = -i*cellHeight and restores the markers. This uses the
+	/// markers that belong to this panel.
 	/// </summary>
 	void ResetPanelDrag(List<mainMenu_contentLeaderboard> itemDrag, int idxParent){
 		int lengthLoops = itemDrag.Count;
@@ -1558,12 +1558,13 @@ public class mainMenu : MonoBehaviour {
 
 		//add more
 		if(lengthChildContent[idxParent]>lengthShownContent){
-			topContent[topContent.Count-1].transform.localPosition = new Vector3(0f,-gridContent[idxParent].cellHeight,0f);
-			topContent[topContent.Count-1].status = "veryTop";
-			topContent[topContent.Count-1].isBottom = false;
-			bottomContent[bottomContent.Count-1].transform.localPosition = new Vector3(0f,-(lengthLoops-2)*gridContent[idxParent].cellHeight,0f);
-			bottomContent[bottomContent.Count-1].status = string.Empty;
-			bottomContent[bottomContent.Count-1].isBottom = true;
+			int idxMarker = markerIndexOf(idxParent);
+			topContent[idxMarker].transform.localPosition = new Vector3(0f,-gridContent[idxParent].cellHeight,0f);
+			topContent[idxMarker].status = "veryTop";
+			topContent[idxMarker].isBottom = false;
+			bottomContent[idxMarker].transform.localPosition = new Vector3(0f,-(lengthLoops-2)*gridContent[idxParent].cellHeight,0f);
+			bottomContent[idxMarker].status = string.Empty;
+			bottomContent[idxMarker].isBottom = true;
 		}
 	}
 
@@ -1586,13 +1587,24 @@ public class mainMenu : MonoBehaviour {
 		
 		//add more
 		if(lengthChildContent[idxParent]>lengthShownContent){
-			topContent[topContent.Count-1].transform.localPosition = new Vector3(0f,-gridContent[idxParent].cellHeight,0f);
-			topContent[topContent.Count-1].status = "veryTop";
-			topContent[topContent.Count-1].isBottom = false;
-			bottomContent[bottomContent.Count-1].transform.localPosition = new Vector3(0f,-(lengthLoops-2)*gridContent[idxParent].cellHeight,0f);
-			bottomContent[bottomContent.Count-1].status = string.Empty;
-			bottomContent[bottomContent.Count-1].isBottom = true;
+			int idxMarker = markerIndexOf(idxParent);
+			topContent[idxMarker].transform.localPosition = new Vector3(0f,-gridContent[idxParent].cellHeight,0f);
+			topContent[idxMarker].status = "veryTop";
+			topContent[idxMarker].isBottom = false;
+			bottomContent[idxMarker].transform.localPosition = new Vector3(0f,-(lengthLoops-2)*gridContent[idxParent].cellHeight,0f);
+			bottomContent[idxMarker].status = string.Empty;
+			bottomContent[idxMarker].isBottom = true;
 		}
+	}
+
+	// Top and bottom markers of one panel share the same list position.
+	private int markerIndexOf(int idxParent){
+		for(int i=0;i<topContent.Count;i++){
+			if(topContent[i].transform.parent==gridContent[idxParent].transform){
+				return i;
+			}
+		}
+		return topContent.Count-1;
 	}
 
 	/// <summary>
