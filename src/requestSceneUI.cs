@@ -104,11 +104,11 @@ public class requestSceneUI : MonoBehaviour {
 				}
 			}
 
-			// The last matched part is skipped.
-			for(int n = 0; n < isi.Count-1 ; ++n)
+			// Every matched part is read; the last one also carries the closing ']' of the array.
+			for(int n = 0; n < isi.Count ; ++n)
 			{
 				string rep = isi[n].Replace("\"",string.Empty);
-				rep =  rep.Replace("}",string.Empty);
+				rep =  rep.Replace("}",string.Empty).Replace("]",string.Empty);
 				string[] separate = rep.Split(',');
 				// Each part is expected to hold a name and an id in either order as its first two
 				// fields; a part with one field would throw on separate[1].

@@ -225,6 +225,7 @@ public class MessageTests
 					play.Wait(0.5f);
 					play.Do("click btnRequest");
 					Assert.True(play.Until(() => play.Label("lblName0") == "Bob"));
+					Assert.Equal("Carl", play.Label("lblName1"));
 					play.Do("click 0");
 					Assert.True(play.Until(() => bob.BananaRequests.Contains(ann.Id)));
 					Assert.True(play.Logged("Facebook dialog feed:"));
