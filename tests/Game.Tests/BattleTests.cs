@@ -12,7 +12,7 @@ using Sfs2X.Util;
 using UnityEngine;
 using Xunit;
 
-// The solo battle (issue 8): rooms, card choice, the battle and its result. The other player is a second game (the
+// The solo battle: rooms, card choice, the battle and its result. The other player is a second game (the
 // start program in its own process, on the same server, typed into as a player would) for the whole battle, and a
 // bare SmartFox client sending what the game sends where a test needs it to do one thing at a given moment.
 public class BattleTests

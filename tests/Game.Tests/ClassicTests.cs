@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The classic game (issue 6). The server runs on the game's time here, so that the scores repeat.
+// The classic game. The server runs on the game's time here, so that the scores repeat.
 public class ClassicTests : IDisposable
 {
 	readonly Func<long> wallClock = GameServer.State.Clock;

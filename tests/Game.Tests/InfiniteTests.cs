@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The infinite game (issue 7): GameInfiniteManager on the board of type Infinite, the server's "9" rules and its "205".
+// The infinite game: GameInfiniteManager on the board of type Infinite, the server's "9" rules and its "205".
 public class InfiniteTests
 {
 	static float TimeLeft(Play play)

@@ -9,7 +9,7 @@ using Sfs2X.Util;
 using UnityEngine;
 using Xunit;
 
-// Battle invitations (issue 10): from a room to a friend, who accepts or refuses. Ann plays in this process; Bob is a
+// Battle invitations: from a room to a friend, who accepts or refuses. Ann plays in this process; Bob is a
 // second game typed into from its title screen; Cy and Dee are friends on bare SmartFox clients where a test needs
 // an invitation at a given moment.
 public class InviteTests

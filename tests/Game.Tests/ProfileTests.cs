@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Profiles, the status line, divisions, options and coupons (issue 15). Records are given to users on the server.
+// Profiles, the status line, divisions, options and coupons. Records are given to users on the server.
 public class ProfileTests
 {
 	// A user the server already knows, whom the Facebook login of the test identity reaches, with no tutorial.

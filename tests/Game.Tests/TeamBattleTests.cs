@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The team battle (issue 9): the team room, the team battle and its result. The room starts with two full pairs, so
+// The team battle: the team room, the team battle and its result. The room starts with two full pairs, so
 // the whole path is four games, the three others being the start program in processes of their own; where a test
 // needs the others to do one thing at a given moment, bare SmartFox clients (BattleTests.Rival) take their seats.
 public class TeamBattleTests

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// The weekly tournament and its progress (issue 15): the users' scores of a week on the server, then the week ends.
+// The weekly tournament and its progress: the users' scores of a week on the server, then the week ends.
 public class TournamentTests
 {
 	static User Scored(State state, string name, string values)
